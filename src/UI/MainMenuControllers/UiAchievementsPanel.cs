@@ -1,0 +1,9 @@
+namespace Assets.Scripts.UI.MainMenuControllers
+{
+    /// <summary>
+    /// Empty class with no members.
+    /// </summary>
+    public class UiAchievementsPanel
+    {
+    }
+}
