@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Assets.Scripts.UI.LocalizationSystem;
 using Assets.Scripts.UI.MainMenuControllers;
 using UnityEngine;
 using UnityEngine.Events;

@@ -1,10 +1,8 @@
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Models.Items;
-using Assets.Scripts.UI._Controllers;
 using Assets.Scripts.UI.HUD;
 using Assets.Scripts.UI.IngameMenuPanels;
 using Assets.Scripts.UI.InventoryControllers;
-using Assets.Scripts.UI.Menu;
 using UnityEngine;
 
 namespace Assets.Scripts.Models

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.Characters;
-using Assets.Scripts.Controllers.Characters.Behaviours.BasicLifeFormBehavior;
+using static Assets.Scripts.Controllers.Characters.Behaviours.BasicLifeFormBehavior;
 using Assets.Scripts.Controllers.CraftResources;
 using Assets.Scripts.Controllers.Effects;
 using Assets.Scripts.Controllers.PlayerActions;
@@ -93,6 +93,7 @@ namespace Assets.Scripts.Models
             MoveController = gameObject.GetComponent<FpsControls>();
             MoveController.Initialize();
             PlayerCamera = MoveController.CameraPivot.gameObject.GetComponent<Camera>();
+            gameObject.AddComponent<PlayerSwimController>().Initialize(this);
 
             TouchItemPicker = gameObject.AddComponent<TouchItemPicker>();
             TouchItemPicker.Initialize(this);

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Assets.Scripts.Controllers.Characters.Behaviours;
-using Assets.Scripts.Controllers.StorageManager;
 using Assets.Scripts.Controllers.ZoneSystem;
 using Assets.Scripts.Tools.FiniteStateMachine;
 using UnityEngine;

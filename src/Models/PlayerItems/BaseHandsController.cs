@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Assets.Scripts.Controllers.Raft;
 using Assets.Scripts.Controllers;
-using Assets.Scripts.Models.Effects;
 
 namespace Assets.Scripts.Models.PlayerItems {
     /// <summary>

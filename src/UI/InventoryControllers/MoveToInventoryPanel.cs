@@ -4,6 +4,7 @@ namespace Assets.Scripts.UI.InventoryControllers
 	using Assets.Scripts.Controllers;
 	using Assets.Scripts.Controllers.World.Base;
 	using Assets.Scripts.Models;
+	using FactoryManager = Assets.Scripts.Models.FactoryManager;
 	using UnityEngine;
 
 	// Control to grab certain amount of items from current slot into free slot of another inventory.

@@ -1,5 +1,4 @@
 using Assets.Scripts.Controllers.Characters;
-using Assets.Scripts.Controllers.StorageManager;
 using Assets.Scripts.Controllers.ZoneSystem;
 using Assets.Scripts.Controllers.ZoneSystem.ZoneApi;
 using Assets.Scripts.Tools.FiniteStateMachine;

@@ -1,6 +1,5 @@
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.World.Base;
-using Assets.Scripts.Models.Data;
 using Assets.Scripts.Models.Items;
 using Assets.Scripts.UI.HUD;
 using UnityEngine;

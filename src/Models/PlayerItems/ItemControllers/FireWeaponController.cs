@@ -1,8 +1,6 @@
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.World.Base;
 using Assets.Scripts.Controllers.WeaponControllers;
-using Assets.Scripts.Models.Data;
-using Assets.Scripts.Models.Effects;
 using Assets.Scripts.Models.Items;
 using Assets.Scripts.UI.HUD;
 using UnityEngine;

@@ -1,0 +1,9 @@
+namespace Assets.Scripts.Controllers.ZoneSystem
+{
+    public enum PathTarget
+    {
+        Waypoint,
+        Player,
+        GoBack
+    }
+}

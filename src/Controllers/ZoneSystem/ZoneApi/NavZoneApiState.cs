@@ -1,0 +1,8 @@
+namespace Assets.Scripts.Controllers.ZoneSystem.ZoneApi
+{
+    public enum NavZoneApiState
+    {
+        None,
+        TrackPlayer
+    }
+}

@@ -1,0 +1,10 @@
+namespace Assets.Scripts.Models.Items
+{
+	public enum CraftCategory
+	{
+		Common,
+		Decor,
+		Weapons,
+		Resource
+	}
+}

@@ -1,0 +1,41 @@
+using Assets.Scripts.WorkWithFiles;
+
+namespace Assets.Scripts.Models.Items
+{
+	/// <summary>
+	/// Ammunition kept in stacks; a firearm names it in its ammo field.
+	/// </summary>
+	public class ItemAmmo : ItemBase
+	{
+		public ItemAmmo() : base(null)
+		{
+			CraftCategory = CraftCategory.Weapons;
+		}
+
+		/// <summary>
+		/// Builds ammunition from JSON, with its stacking settings.
+		/// </summary>
+		public static ItemAmmo GetModel(JSONObject jsonObj)
+		{
+			ItemAmmo result = new ItemAmmo();
+			result.Names = MyJsonHelper.GetListStringField(jsonObj, "names");
+			result.LocalizedName = MyJsonHelper.GetStringField(jsonObj, "localized_name");
+			result.Icon = MyJsonHelper.GetStringField(jsonObj, "icon");
+			result.Prefab = MyJsonHelper.GetStringField(jsonObj, "prefab");
+			string localizedDescription = MyJsonHelper.GetStringField(jsonObj, "localized_description");
+			if (!string.IsNullOrEmpty(localizedDescription))
+			{
+				result.LocalizedDescription = localizedDescription;
+			}
+			result.ShopPrice = new Controllers.LockedData.LockedInt();
+			result.ShopPrice.Value = MyJsonHelper.GetIntField(jsonObj, "shop_price");
+			result.CraftTime = MyJsonHelper.GetFloatField(jsonObj, "craft_time");
+			result.CraftPointsToLearn = MyJsonHelper.GetFloatField(jsonObj, "craft_points_to_learn");
+			result.NeedWorkbench = MyJsonHelper.GetBoolField(jsonObj, "need_workbench");
+			result.IsStackable = MyJsonHelper.GetBoolField(jsonObj, "is_stackable");
+			result.MaxInSlot = MyJsonHelper.GetIntField(jsonObj, "max_in_slot");
+			result.Recipe = MyJsonHelper.GetDictStringInt(jsonObj, "recipe");
+			return result;
+		}
+	}
+}

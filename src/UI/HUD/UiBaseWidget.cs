@@ -1,0 +1,34 @@
+using Assets.Scripts.Controllers;
+using UnityEngine;
+
+namespace Assets.Scripts.UI.HUD
+{
+	/// <summary>
+	/// Base of the small UI widgets: Initialize keeps the game manager and runs the widget's own
+	/// set-up; Enable and Disable show and hide the widget's object.
+	/// </summary>
+	public class UiBaseWidget : MonoBehaviour
+	{
+		protected GameManager GameManager;
+
+		public void Initialize(GameManager gameManager)
+		{
+			GameManager = gameManager;
+			OnInitialize();
+		}
+
+		protected virtual void OnInitialize()
+		{
+		}
+
+		public void Enable()
+		{
+			gameObject.SetActive(true);
+		}
+
+		public void Disable()
+		{
+			gameObject.SetActive(false);
+		}
+	}
+}

@@ -1,0 +1,28 @@
+// Small working replacement of Unity Standard Assets: WaypointCircuit (a closed route of waypoints).
+using UnityEngine;
+
+namespace UnityStandardAssets.Utility
+{
+    public class WaypointCircuit : MonoBehaviour
+    {
+        /// <summary>The route's points in order; when left empty the route is this object's children.</summary>
+        public Transform[] items = new Transform[0];
+
+        public Transform[] Waypoints
+        {
+            get
+            {
+                if (items != null && items.Length > 0)
+                {
+                    return items;
+                }
+                var children = new Transform[transform.childCount];
+                for (int i = 0; i < children.Length; i++)
+                {
+                    children[i] = transform.GetChild(i);
+                }
+                return children;
+            }
+        }
+    }
+}
