@@ -27,6 +27,12 @@ namespace Example
             terrain.AddComponent<Terrain>();
             terrain.AddComponent<TerrainCollider>();
 
+            var noBuildZone = new GameObject("NoConstructionZone");
+            noBuildZone.transform.position = new Vector3(60, 0, 0);
+            noBuildZone.AddComponent<BoxCollider>().size = new Vector3(20, 40, 20);
+            noBuildZone.GetComponent<BoxCollider>().isTrigger = true;
+            noBuildZone.AddComponent<NoConstructionZoneController>();
+
             var respawn = new GameObject("RespawnPosition");
             respawn.transform.position = new Vector3(1.5f, 1f, 1.5f);
 

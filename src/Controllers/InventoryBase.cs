@@ -106,8 +106,7 @@ namespace Assets.Scripts.Controllers
         public int AddItemsPack(ItemBase item, int amount)
         {
             var itemHolder = new ItemHolder(item, amount, (int)item.MaxConditionPoints);
-            Add(itemHolder);
-            return itemHolder.Amount;
+            return Add(itemHolder) ? 0 : itemHolder.Amount;
         }
 
         /// <summary>

@@ -51,6 +51,8 @@ namespace Assets.Scripts.Controllers
 
             Transform spawnPoint = GameObject.Find(SpawnPointName).transform;
             GameObject playerObject = GameResourcesManager.InstantiateFromReference(PlayerPrefab);
+            // Named as in the scene: the helicopter's sight ray looks for an object named Player.
+            playerObject.name = PlayerPrefab;
             playerObject.transform.position = spawnPoint.position;
             playerObject.transform.rotation = spawnPoint.rotation;
             // Set before Init: the player's parts look the player up through the level manager.

@@ -35,10 +35,9 @@ namespace Assets.Scripts.Controllers.CraftResources
 
         public override void SetProgressAmount(float amount)
         {
-            // Sets time but not ItemState, so a restored bed stays ReadyToStart until something
-            // else sets Working.
             if (amount > 0)
             {
+                this.ItemState = InteractiveItemState.Working;
                 this._currentItem = ItemBasePool.GetItem("raw_potato");
                 this.MaxWorkTime = 120f;
                 this.CurrentWorkTime = amount*this.MaxWorkTime;

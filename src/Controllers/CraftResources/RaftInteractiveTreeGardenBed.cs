@@ -55,6 +55,7 @@ namespace Assets.Scripts.Controllers.CraftResources
                 this._currentItem = ItemBasePool.GetItem("palm_seed");
                 this.MaxWorkTime = 600f;
                 this.CurrentWorkTime = amount * this.MaxWorkTime;
+                this.ItemState = InteractiveItemState.Working;
                 this.PalmObject.SetActive(true);
             }
         }

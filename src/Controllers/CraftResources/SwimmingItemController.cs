@@ -38,9 +38,7 @@ namespace Assets.Scripts.Controllers.CraftResources
                     Vector3 deltaSwimmingPos = this._swimDirection*this._swimSpeed*Time.deltaTime;
 
 
-                    // Sums squared steps, not distance, so the 10000 limit depends on frame rate;
-                    // smaller steps add up much more slowly.
-                    this._totalPath += deltaSwimmingPos.sqrMagnitude;
+                    this._totalPath += deltaSwimmingPos.magnitude;
 
                     currentPosition += deltaSwimmingPos;
                     this._cachedTransform.position = currentPosition;

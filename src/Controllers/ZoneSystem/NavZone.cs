@@ -5,12 +5,14 @@ using UnityEngine;
 namespace Assets.Scripts.Controllers.ZoneSystem
 {
     /// <summary>
-    /// A creature's habitat: the round area of Radius around this object where its creatures wander.
-    /// They track the player (ZoneApi.State is TrackPlayer) only while the player is inside it.
+    /// A creature's habitat: the round area of Radius around this object, with the Waypoints its
+    /// creatures walk between. They track the player (ZoneApi.State is TrackPlayer) only while the
+    /// player is inside it.
     /// </summary>
     public class NavZone : MonoBehaviour
     {
         public float Radius = 30;
+        public Transform[] Waypoints;
         public NavZoneApi ZoneApi = new NavZoneApi();
 
         private PlayerViewController _player;
@@ -26,8 +28,7 @@ namespace Assets.Scripts.Controllers.ZoneSystem
 
         public Vector3 GetRandomPoint()
         {
-            var offset = Random.insideUnitSphere * Radius;
-            return transform.position + new Vector3(offset.x, 0, offset.z);
+            return Waypoints[Random.Range(0, Waypoints.Length)].position;
         }
     }
 }

@@ -23,7 +23,7 @@ namespace Assets.Scripts.Controllers.ZoneSystem
         }
 
         /// <summary>
-        /// Waypoint: a random point of the habitat; Player: where the player stands now; GoBack: the
+        /// Waypoint: a random waypoint of the habitat; Player: where the player stands now; GoBack: the
         /// habitat's centre.
         /// </summary>
         public void UpdatePath(PathTarget target)

@@ -3,7 +3,8 @@ using Assets.Scripts.WorkWithFiles;
 namespace Assets.Scripts.Models.Items
 {
 	/// <summary>
-	/// Ammunition kept in stacks; a firearm names it in its ammo field.
+	/// Ammunition kept in stacks; a firearm names it in its ammo field, and a shot hits with its
+	/// DamagePoints.
 	/// </summary>
 	public class ItemAmmo : ItemBase
 	{
@@ -35,6 +36,7 @@ namespace Assets.Scripts.Models.Items
 			result.IsStackable = MyJsonHelper.GetBoolField(jsonObj, "is_stackable");
 			result.MaxInSlot = MyJsonHelper.GetIntField(jsonObj, "max_in_slot");
 			result.Recipe = MyJsonHelper.GetDictStringInt(jsonObj, "recipe");
+			result.DamagePoints = MyJsonHelper.GetIntField(jsonObj, "damage_points");
 			return result;
 		}
 	}

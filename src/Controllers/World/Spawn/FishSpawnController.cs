@@ -127,7 +127,8 @@ namespace Assets.Scripts.Controllers.World.Spawn
         }
 
         /// <summary>
-        /// The line end counts only while a rod is held and its end lies at or below the surface.
+        /// The line end counts only while a rod is held and its end lies on the surface: the rod puts
+        /// it there when its ray finds the water; a line hanging over the raft ends elsewhere.
         /// </summary>
         private bool TryGetLineInWater(out Vector3 rodPoint)
         {
@@ -146,7 +147,7 @@ namespace Assets.Scripts.Controllers.World.Spawn
             {
                 return false;
             }
-            return rodPoint != Vector3.zero && rodPoint.y <= _waterLevel + 0.01f;
+            return rodPoint != Vector3.zero && Mathf.Abs(rodPoint.y - _waterLevel) < 0.01f;
         }
     }
 }

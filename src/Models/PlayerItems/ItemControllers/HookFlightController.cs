@@ -1,4 +1,5 @@
 using Assets.Scripts.Controllers.CraftResources;
+using Assets.Scripts.Controllers.World;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -20,6 +21,9 @@ namespace Assets.Scripts.Models.PlayerItems.ItemControllers {
         }
 
         private void OnTriggerEnter(Collider other) {
+            if (HookState == HookState.FlyForward && other.GetComponent<WaterVolumeController>() != null) {
+                SetHookState(HookState.EndPoint);
+            }
             if (HookState == HookState.EndPoint || HookState == HookState.GoBackward) {
                 var swimmingItem = other.GetComponent<SwimmingItemController>();
                 if (swimmingItem != null) {

@@ -1,0 +1,397 @@
+using System;
+using System.IO;
+using System.Linq;
+using Assets.Scripts.Controllers;
+using Assets.Scripts.Controllers.Characters;
+using Assets.Scripts.Controllers.Characters.Behaviours;
+using Assets.Scripts.Controllers.World;
+using Assets.Scripts.Models;
+using Assets.Scripts.Models.FactoryManager;
+using Assets.Scripts.Models.Interactive;
+using Assets.Scripts.Models.Items;
+using Assets.Scripts.Models.MultiplayerWorld;
+using Assets.Scripts.Multiplayer.JsonMessages;
+using UnityEngine;
+using Xunit;
+using static Assets.Scripts.Controllers.Characters.Behaviours.PredatorBehaviour;
+
+namespace Tests
+{
+    public class WorldTests
+    {
+        // The pools are static: each test starts the game and empties them as a joining client would.
+        static GameManager Start()
+        {
+            var gm = Example.LevelScene.Load();
+            WorldObjectsPool.ClearWorld();
+            return gm;
+        }
+
+        static JM_WorldObjectData Data(string item, int id, string prefab = null) =>
+            new JM_WorldObjectData { ItemId = item, ItemAmount = 2, PrefabName = prefab, PosX = id, PosY = 1, PosZ = 5, RotY = 90, GlobalItemId = id };
+
+        static JM_CreateResourceSpawner Palms(int freeId, params int[] ids)
+        {
+            var message = new JM_CreateResourceSpawner { CurrentFreeId = freeId };
+            message.Items.AddRange(ids.Select(id => Data(null, id, "palm")));
+            return message;
+        }
+
+        static T Spawn<T>(string prefab, Vector3 position) where T : Component
+        {
+            var go = GameResourcesManager.InstantiateFromReference(prefab);
+            go.transform.position = position;
+            return go.GetComponentInChildren<T>();
+        }
+
+        // Land at the raft's floor height: the scene's terrain is the sea floor.
+        static void Island() => GameObject.Find("Terrain").transform.position = new Vector3(0, 0.1f, 0);
+
+        static float Hp(PlayerViewController player) => player.PlayerStatsManager.Health.CurrentValue;
+
+        static string Log(Action action)
+        {
+            var old = Console.Out;
+            var log = new StringWriter();
+            Console.SetOut(log);
+            try { action(); } finally { Console.SetOut(old); }
+            return log.ToString();
+        }
+
+        [Fact]
+        public void WorldItemsAreCreatedAndRemovedByIds()
+        {
+            var creator = Start().LevelManager.WorldObjectsCreator;
+            creator.CreateWorldItem(ItemHolderFactory.GetItem("wood", 3), new Vector3(4, 1, 4), Vector3.zero);
+            var local = WorldObjectsPool.WorldItemsPool[0];
+            Assert.Equal(("wood", 3, 1, new Vector3(4, 1, 4)), (local.ItemType, local.ItemHolder.Amount, WorldObjectsPool.FreeId, local.transform.position));
+
+            creator.CreateWorldItemIncoming(new JM_CreateWorldItem { Items = { Data("coconut", 7), Data("wood", 3) } });
+            var remote = WorldObjectsPool.WorldItemsPool[7];
+            Assert.Equal(("coconut", 2, 7, new Vector3(7, 1, 5)), (remote.ItemType, remote.ItemHolder.Amount, remote.GlobalId, remote.transform.position));
+
+            creator.RemoveWorldItemIncoming(new JM_RemoveWorldItem { ItemIds = { 7 } });
+            creator.RemoveWorldItem(local);
+            Host.Frame();
+            Assert.Equal(new[] { 3 }, WorldObjectsPool.WorldItemsPool.Keys);
+            Assert.True(local == null && remote == null);
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void GroundPlacedFarmingAndAirdropObjectsArePlacedAndRemoved()
+        {
+            var level = Start().LevelManager;
+            var creator = level.WorldObjectsCreator;
+            var box = (ItemGroundPlaced)ItemBasePool.GetItem("wood_box");
+            var rotation = new Vector3(0, 90, 0);
+            creator.CreateGroundPlacementObject(box, new Vector3(5, 0.1f, 5), rotation);
+            creator.CreateFarmingObject((ItemGroundPlaced)ItemBasePool.GetItem("potato_patch"), new Vector3(6, 0.1f, 6), rotation);
+            var airdrop = creator.CreateAirdropObject(box, new Vector3(7, 0.1f, 7), rotation);
+
+            var placed = level.GroundPlacedItemsController.PlacedObjects.Single();
+            var patch = level.FarmingManager.PlacedObjects.Single();
+            var id = placed.GetComponent<InventoryBox>().GlobalId;
+            Assert.Same(placed, WorldObjectsPool.InteractiveObjectsPool[id].MainGameObject);
+            Assert.Equal(new Vector3(5, 0.1f, 5), placed.transform.position);
+            Assert.Equal(new Vector3(6, 0.1f, 6), patch.transform.position);
+            Assert.Equal(new Vector3(7, 0.1f, 7), airdrop.transform.position);
+            Assert.Equal(90f, airdrop.transform.eulerAngles.y, 3);
+            Assert.Equal(("GroundObjects", "potato_patch(Clone)"), (placed.transform.parent.name, patch.name));
+
+            creator.RemoveGroundPlacementObjectIncoming(new JM_RemoveInteractiveItem { ItemIds = { id } });
+            Host.Frame();
+            Assert.False(WorldObjectsPool.InteractiveObjectsPool.ContainsKey(id));
+            Assert.True(placed == null);
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void ResourceSpawnersComeFromMessagesAndAreRemoved()
+        {
+            var gm = Start();
+            var creator = gm.LevelManager.WorldObjectsCreator;
+            creator.CreateResourceSpawnersIncoming(Palms(-1, 2, 5));
+            var palm = WorldObjectsPool.ResourceSpawnersPool[5];
+            Assert.Equal((5, new Vector3(5, 1, 5), 6), (palm.GlobalId, palm.transform.position, WorldObjectsPool.FreeResSpawnerId));
+            Assert.Equal(90f, palm.transform.eulerAngles.y, 3);
+
+            // Init read its template: a hit yields wood.
+            var inventory = gm.LevelManager.Player.Inventory;
+            var wood = inventory.GetAmountResourceByName("wood");
+            palm.Hit(ItemBasePool.GetItem("hatchet"), 1);
+            Assert.True(inventory.GetAmountResourceByName("wood") > wood);
+
+            creator.RemoveResourceSpawnerIncoming(new JM_RemoveResourceSpawner { ItemIds = { 5 } });
+            Host.Frame();
+            Assert.True(palm == null);
+            Assert.Equal(new[] { 2 }, WorldObjectsPool.ResourceSpawnersPool.Keys);
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void SharkWandersNearItsHabitatAndGoesForASwimmer()
+        {
+            var player = Start().LevelManager.Player;
+            var shark = Spawn<SharkController>("Shark", new Vector3(12, 0, 40));
+            Host.Frame();
+            for (int i = 0; i < 20; i++)
+            {
+                var from = shark.transform.position;
+                Host.Run(1);
+                var to = shark.transform.position;
+                Assert.True(Mathf.Abs(to.x - 12) <= 60 && Mathf.Abs(to.z - 40) <= 60);
+                Assert.InRange((to - from).magnitude, i == 0 ? 3.9f : 0, 4.01f);
+            }
+            Assert.Equal(100f, Hp(player));
+
+            player.transform.position = shark.transform.position + new Vector3(8, -5, 0);
+            Host.Run(4);
+            Assert.True((shark.transform.position - player.transform.position).sqrMagnitude <= 3);
+            Assert.True(Hp(player) < 81);
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void PredatorIdlesWalksHuntsAttacksAndGoesBack()
+        {
+            var gm = Start();
+            Island();
+            var player = gm.LevelManager.Player;
+            player.SetAutoAimMode(true);
+            var predator = Spawn<PredatorAnimal>("Predator", new Vector3(28.5f, 0.1f, 1.5f));
+            predator.Init(gm);
+            var fsm = predator.Behaviour;
+            Host.Run(4.9f);
+            Assert.IsType<PredatorIdleState>(fsm.CurrentState);
+            Host.Run(1);
+            Assert.IsType<PredatorWalkState>(fsm.CurrentState);
+            Assert.Contains(predator.NavigationAgent.CurrentPath[0], predator.Habitat.Waypoints.Select(w => w.position));
+            var from = predator.transform.position;
+            Host.Run(1);
+            Assert.InRange((predator.transform.position - from).magnitude, 1.9f, 2.01f);
+
+            player.transform.position = predator.transform.position + new Vector3(-15, 1, 0);
+            Host.Run(3);
+            Assert.IsType<PredatorRunState>(fsm.CurrentState);
+            Host.Run(3);
+            Assert.IsType<PredatorAttackState>(fsm.CurrentState);
+            Assert.Same(predator, player.NearAnimal);
+            var hp = Hp(player);
+            Host.Run(1);
+            Assert.InRange(hp - Hp(player), 19, 21);
+            Assert.NotNull(GameObject.Find("predator_attack"));
+
+            player.transform.position = new Vector3(-40, 1.1f, 1.5f);
+            Host.Run(2);
+            Assert.IsType<PredatorGoBackState>(fsm.CurrentState);
+            predator.Health = 0;
+            Host.Frame();
+            Assert.IsType<BasicLifeFormBehavior.BaseDeadState>(fsm.CurrentState);
+            Assert.True(predator.Animator.GetBool("Death"));
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void HelicopterStartsFarAwaySpotsThePlayerAndFiresRockets()
+        {
+            var gm = Start();
+            Island();
+            var player = gm.LevelManager.Player;
+            var heli = Spawn<HelicopterAi>("Helicopter", Vector3.zero);
+            heli.Player = player;
+            heli.StartFlying();
+            Assert.Equal(new Vector3(0, 60, 600), heli.transform.position);
+            Host.Run(0.5f);
+            var controller = heli.GetComponent<HelicopterController>();
+            var target = heli.GetComponent<UnityStandardAssets.Utility.WaypointProgressTracker>().target;
+            var distance = (target.position - heli.transform.position).magnitude;
+            Host.Run(10);
+            Assert.True((target.position - heli.transform.position).magnitude < distance - 50);
+            Assert.True(controller.ForwardSpeed > 10);
+
+            // Near the player, heading for it.
+            heli.transform.position = new Vector3(1.5f, 40, -120);
+            heli.SetTarget(player.transform);
+            heli.SuccesAttackChance = 100;
+            var hp = Hp(player);
+            for (int i = 0; i < 250 && !heli.TargetDetected; i++)
+                Host.Frame();
+            Host.Run(2.5f);
+            Assert.True(heli.TargetDetected && !heli.ReadyToAttack);
+            Host.Run(1);
+            Assert.True(heli.ReadyToAttack);
+            Host.Run(5);
+            Assert.NotNull(GameObject.Find("rocket_blast"));
+            Assert.Null(GameObject.Find("Explosion(Clone)"));
+            Host.Run(1.5f);
+            var explosion = GameObject.Find("Explosion(Clone)");
+            Assert.Equal(0.6f, explosion.transform.position.y, 3);
+            Assert.InRange(hp - Hp(player), 0.5f, 3.01f);
+
+            heli.StopFlying();
+            Host.Frame();
+            Assert.True(heli.gameObject.activeSelf);
+            heli.transform.position = player.transform.position + new Vector3(0, 100, 400);
+            Host.Frame();
+            Assert.False(heli.gameObject.activeSelf);
+            Assert.Empty(Host.Errors);
+        }
+
+        [Theory]
+        [InlineData(20, new[] { 3, 7 }, 20)]
+        [InlineData(-1, new[] { 3, 7 }, 8)]
+        [InlineData(-1, new int[0], 1)]
+        public void NextFreeIdIsTheSendersOrOnePastTheLargest(int sent, int[] ids, int expected)
+        {
+            var creator = Start().LevelManager.WorldObjectsCreator;
+            var items = new JM_CreateWorldItem { CurrentFreeId = sent };
+            items.Items.AddRange(ids.Select(id => Data("wood", id)));
+            creator.CreateWorldItemIncoming(items);
+            creator.CreateResourceSpawnersIncoming(Palms(sent, ids));
+            Assert.Equal((expected, expected), (WorldObjectsPool.FreeId, WorldObjectsPool.FreeResSpawnerId));
+            Assert.Equal(ids, WorldObjectsPool.WorldItemsPool.Keys.OrderBy(k => k));
+        }
+
+        [Fact]
+        public void UnknownIdsAreLoggedAndAnUnknownPrefabEndsTheMessage()
+        {
+            var creator = Start().LevelManager.WorldObjectsCreator;
+            var log = Log(() =>
+            {
+                creator.RemoveWorldItemIncoming(new JM_RemoveWorldItem { ItemIds = { 4242 } });
+                creator.RemoveResourceSpawnerIncoming(new JM_RemoveResourceSpawner { ItemIds = { 4343 } });
+                creator.RemoveGroundPlacementObjectIncoming(new JM_RemoveInteractiveItem { ItemIds = { 4444 } });
+            });
+            Assert.Contains("World item with ID 4242 not found", log);
+            Assert.Contains("World item with ID 4343 not found", log);
+            Assert.Contains("Interactive item with ID 4444 not found", log);
+
+            var message = Palms(9, 4, 5, 6);
+            message.Items[1].PrefabName = "no_such_prefab";
+            creator.CreateResourceSpawnersIncoming(message);
+            Assert.Equal(new[] { 4 }, WorldObjectsPool.ResourceSpawnersPool.Keys);
+            Assert.Equal(0, WorldObjectsPool.FreeResSpawnerId);
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void SpawnerRemovalSkipsOnesBeingDestroyed()
+        {
+            var creator = Start().LevelManager.WorldObjectsCreator;
+            creator.CreateResourceSpawnersIncoming(Palms(-1, 1, 2));
+            var dying = WorldObjectsPool.ResourceSpawnersPool[1];
+            var other = WorldObjectsPool.ResourceSpawnersPool[2];
+            dying.DestroyObject();
+            creator.RemoveResourceSpawnerIncoming(new JM_RemoveResourceSpawner { ItemIds = { 1, 2 } });
+            Host.Frame();
+            Assert.Empty(WorldObjectsPool.ResourceSpawnersPool);
+            Assert.True(dying == null && other == null);
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void ClearWorldEmptiesItemsSpawnersAndAnimalsButNotPlacedObjects()
+        {
+            var gm = Start();
+            var creator = gm.LevelManager.WorldObjectsCreator;
+            creator.CreateWorldItemIncoming(new JM_CreateWorldItem { Items = { Data("wood", 5) } });
+            creator.CreateResourceSpawnersIncoming(Palms(-1, 5));
+            var predator = Spawn<PredatorAnimal>("Predator", new Vector3(20, 0, 20));
+            predator.Init(gm);
+            creator.CreateGroundPlacementObject((ItemGroundPlaced)ItemBasePool.GetItem("wood_box"), Vector3.one, Vector3.zero);
+            var box = gm.LevelManager.GroundPlacedItemsController.PlacedObjects[0].GetComponent<InventoryBox>();
+            Component[] gone = { WorldObjectsPool.WorldItemsPool[5], WorldObjectsPool.ResourceSpawnersPool[5], predator };
+
+            WorldObjectsPool.ClearWorld();
+            Host.Frame();
+            Assert.All(gone, c => Assert.True(c == null));
+            Assert.Equal(0, WorldObjectsPool.WorldItemsPool.Count + WorldObjectsPool.ResourceSpawnersPool.Count + WorldObjectsPool.AnimalsPool.Count);
+            Assert.Equal(0, WorldObjectsPool.FreeId + WorldObjectsPool.FreeResSpawnerId + WorldObjectsPool.FreeAnimalId);
+            Assert.Same(box, WorldObjectsPool.InteractiveObjectsPool[box.GlobalId]);
+            Assert.True(box != null);
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void SharkBitesOnlyASwimmerAndOnlyEachFullSecond()
+        {
+            var player = Start().LevelManager.Player;
+            player.transform.position = new Vector3(12, -0.6f, 12);
+            Host.Run(0.5f);
+            Spawn<SharkController>("Shark", player.transform.position - new Vector3(0, 4.5f, 0));
+            Host.Run(0.9f);
+            Assert.Equal(100f, Hp(player), 0);
+            Host.Run(0.2f);
+            Assert.Equal(80f, Hp(player), 0);
+            Host.Run(1);
+            Assert.Equal(60f, Hp(player), 0);
+
+            player.transform.position = new Vector3(1.5f, 1.1f, 1.5f);
+            Host.Run(0.5f);
+            Assert.False(player.MoveController.InWaterMode);
+            Spawn<SharkController>("Shark", player.transform.position - new Vector3(0, 4.5f, 0));
+            Host.Run(3);
+            Assert.InRange(Hp(player), 59, 61);
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void PredatorStatesFollowZoneWorryDistanceAndHealth()
+        {
+            var gm = Start();
+            Island();
+            var player = gm.LevelManager.Player;
+            // Out of the zone it stays idle: its wait is frozen.
+            var far = Spawn<PredatorAnimal>("Predator", new Vector3(100, 0.1f, 100));
+            far.Init(gm);
+            Host.Run(6);
+            Assert.IsType<PredatorIdleState>(far.Behaviour.CurrentState);
+            Assert.Equal(5f, far.WaitAnimationTime);
+
+            // Worried and within 2 units: straight from idle to attack.
+            var near = Spawn<PredatorAnimal>("Predator", new Vector3(3, 0.1f, 1.5f));
+            near.Init(gm);
+            near.CurrentWorry = 2;
+            Host.Frame();
+            Assert.IsType<PredatorAttackState>(near.Behaviour.CurrentState);
+
+            // Running with worry under the reaction level: back to the habitat.
+            var runner = Spawn<PredatorAnimal>("Predator", new Vector3(15, 0.1f, 1.5f));
+            runner.Init(gm);
+            runner.CurrentWorry = 2;
+            Host.Run(0.5f);
+            Assert.IsType<PredatorRunState>(runner.Behaviour.CurrentState);
+            Assert.InRange(runner.transform.position.x, 11.8f, 12.2f);
+            runner.CurrentWorry = 0.5f;
+            Host.Frame();
+            Assert.IsType<PredatorGoBackState>(runner.Behaviour.CurrentState);
+            Assert.Equal(new Vector3(15, 0.1f, 1.5f), runner.NavigationAgent.CurrentPath[0]);
+
+            runner.Health = 0;
+            Host.Frame();
+            Assert.IsType<BasicLifeFormBehavior.BaseDeadState>(runner.Behaviour.CurrentState);
+            Assert.Equal((0f, null), (runner.NavigationAgent.MoveSpeed, runner.NavigationAgent.CurrentPath));
+            Assert.Empty(Host.Errors);
+        }
+
+        // Paths North and South of the prefab; the helicopter starts at the farthest waypoint of the
+        // path nearest the player, 300 higher when that is under 500 units away.
+        [Theory]
+        [InlineData(1.5f, 1.5f, 0, 60, 600)]
+        [InlineData(1.5f, -250, 0, 60, -900)]
+        [InlineData(1.5f, 450, -200, 360, 300)]
+        public void HelicopterStartsAtTheFarthestWaypointOfTheNearestPath(float x, float z, float sx, float sy, float sz)
+        {
+            var player = Start().LevelManager.Player;
+            player.transform.position = new Vector3(x, 1.1f, z);
+            var heli = Spawn<HelicopterAi>("Helicopter", Vector3.zero);
+            heli.Player = player;
+            heli.StartFlying();
+            Assert.Equal(new Vector3(sx, sy, sz), heli.transform.position);
+            Host.Frame();
+            var target = heli.GetComponent<UnityStandardAssets.Utility.WaypointProgressTracker>().target.position;
+            Assert.Equal(sz > 0 ? 300 : -300, target.z);
+        }
+    }
+}
