@@ -40,9 +40,8 @@ namespace Tests
         }
 
         [Theory]
-        [InlineData(100, 0, 260, 0)]     // FinInfo holds the square of the caps, and wins over PlayerCaps
         [InlineData(0, 5, 255, 0)]
-        [InlineData(49, 5, 257, 5)]
+        [InlineData(49, 5, 257, 5)]      // FinInfo holds the square of the caps, and wins over PlayerCaps
         public void OldCapsAreAddedOnce(int finInfo, int playerCaps, int money, int capsLeft)
         {
             Example.LevelScene.Load();

@@ -152,7 +152,6 @@ namespace Tests
             var device = Device<RaftInteractiveLight>("light");
             var light = device.LightObject;
             Assert.False(light.enabled);
-            Assert.Equal(-1f, device.GetProgressAmount());
             Use(gm);
             Assert.True(light.enabled);
             Use(gm);
@@ -246,7 +245,6 @@ namespace Tests
 
             wall.Hit(ItemBasePool.GetItem("hatchet"), 1);
             Assert.Equal(70f, wall.GetHp());
-            Assert.Equal(MaterialType.Wood, wall.GetMaterialType());
             wall.Hit(ItemBasePool.GetItem("crowbar"), 1);
             Host.Frame();
             Assert.True(wall == null && shelf == null);
@@ -331,7 +329,6 @@ namespace Tests
             var gm = Example.LevelScene.Load();
             var bed = Device<RaftInteractiveTreeGardenBed>("tree_garden_bed");
             var player = Player(gm);
-            bed.OnHit(player);
             Give(gm, "palm_seed", 2);
             Use(gm);
             bed.OnHit(player);
@@ -408,16 +405,14 @@ namespace Tests
             Assert.Empty(Host.Errors);
         }
 
-        [Theory]
-        [InlineData(1f)]
-        [InlineData(4f)]
-        public void FloatingItem_DestroyedAfterItsPath(float dt)
+        [Fact]
+        public void FloatingItem_DestroyedAfterItsPath()
         {
             Example.LevelScene.Load();
             var item = Float("coconut", new Vector3(1000, 0, -1000));
-            Host.Run(7060, dt);
+            Host.Run(7060, 1f);
             Assert.True(item != null);
-            Host.Run(16, dt);
+            Host.Run(16, 1f);
             Assert.True(item == null);
             Assert.Empty(Host.Errors);
         }

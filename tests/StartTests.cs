@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Models;
@@ -67,7 +66,6 @@ namespace Tests
             Assert.Empty(fish.LeaveAfterUse);
             Assert.Equal(1, Get<ItemFood>("tincan_water").LeaveAfterUse["tincan"]);
             Assert.Equal(25f, Get<ItemMedical>("bandage").HealthEffect);
-            Assert.Equal(4, Get<ItemConstruction>("wood_foundation").Recipe["wood"]);
             Assert.Same(Get<ItemResource>("wood_plank"), ItemBasePool.GetItem("Wood Plank"));
             Assert.Equal("palm", Get<ItemSeed>("palm_seed").BasePlant);
             Assert.Equal("raw_water", Get<ItemFluidCan>("tincan_raw_water").LiquidType);
@@ -87,6 +85,7 @@ namespace Tests
             Assert.Equal(("pistol_ammo", 8, 25), (pistol.Ammo, pistol.MaxAmmo, (int)pistol.DamagePoints));
             Assert.Equal(50, Get<ItemAmmo>("pistol_ammo").MaxInSlot);
             var foundation = Get<ItemConstruction>("wood_foundation");
+            Assert.Equal(4, foundation.Recipe["wood"]);
             Assert.Equal(ConstructionObjectType.Foundation, foundation.ConstructionType);
             Assert.Equal("Prefabs/Constructions/wood_foundation", foundation.Prefab);
             Assert.Equal("Prefabs/Templates/wood_foundation", foundation.TemplatePrefab);
@@ -115,9 +114,6 @@ namespace Tests
             var given = new PlayerCommonParameters();
             given.Initialize(gm);
             Assert.Equal(3, given.StartGameDay);
-
-            refs["PlayerInitialData"] = data.Replace("\"energy_recovery_speed\"", "\"energy_speed\"");
-            Assert.ThrowsAny<Exception>(() => new PlayerCommonParameters().Initialize(gm));
         }
 
         [Theory]

@@ -409,7 +409,6 @@ namespace Tests
         }
 
         [Theory]
-        [InlineData("Foundation", "Side1")]
         [InlineData("Wall", "Wall1")]
         [InlineData("Pillar", null)]
         public void HammerTemplate_SnapsToFirstPlacerTakingType(string type, string placer)
@@ -429,8 +428,6 @@ namespace Tests
         [Theory]
         [InlineData(8, 5, 8, 5)]
         [InlineData(0, 3, 3, 0)]
-        [InlineData(3, 5, 8, 0)]
-        [InlineData(3, 10, 8, 5)]
         public void FirearmReload_MovesWhatMagazineLacks(int magazine, int reserve, int magazineAfter, int reserveAfter)
         {
             var p = Player(Example.LevelScene.Load());

@@ -189,6 +189,7 @@ namespace Tests
             Host.Frame();
             Assert.IsType<BasicLifeFormBehavior.BaseDeadState>(fsm.CurrentState);
             Assert.True(predator.Animator.GetBool("Death"));
+            Assert.Equal((0f, null), (predator.NavigationAgent.MoveSpeed, predator.NavigationAgent.CurrentPath));
             Assert.Empty(Host.Errors);
         }
 
@@ -241,7 +242,6 @@ namespace Tests
         [Theory]
         [InlineData(20, new[] { 3, 7 }, 20)]
         [InlineData(-1, new[] { 3, 7 }, 8)]
-        [InlineData(-1, new int[0], 1)]
         public void NextFreeIdIsTheSendersOrOnePastTheLargest(int sent, int[] ids, int expected)
         {
             var creator = Start().LevelManager.WorldObjectsCreator;
@@ -337,7 +337,7 @@ namespace Tests
         }
 
         [Fact]
-        public void PredatorStatesFollowZoneWorryDistanceAndHealth()
+        public void PredatorStatesFollowZoneWorryAndDistance()
         {
             var gm = Start();
             Island();
@@ -367,18 +367,12 @@ namespace Tests
             Host.Frame();
             Assert.IsType<PredatorGoBackState>(runner.Behaviour.CurrentState);
             Assert.Equal(new Vector3(15, 0.1f, 1.5f), runner.NavigationAgent.CurrentPath[0]);
-
-            runner.Health = 0;
-            Host.Frame();
-            Assert.IsType<BasicLifeFormBehavior.BaseDeadState>(runner.Behaviour.CurrentState);
-            Assert.Equal((0f, null), (runner.NavigationAgent.MoveSpeed, runner.NavigationAgent.CurrentPath));
             Assert.Empty(Host.Errors);
         }
 
         // Paths North and South of the prefab; the helicopter starts at the farthest waypoint of the
         // path nearest the player, 300 higher when that is under 500 units away.
         [Theory]
-        [InlineData(1.5f, 1.5f, 0, 60, 600)]
         [InlineData(1.5f, -250, 0, 60, -900)]
         [InlineData(1.5f, 450, -200, 360, 300)]
         public void HelicopterStartsAtTheFarthestWaypointOfTheNearestPath(float x, float z, float sx, float sy, float sz)

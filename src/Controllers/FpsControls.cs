@@ -51,21 +51,16 @@ namespace Assets.Scripts.Controllers
         private WaterVolumeController[] _waterVolumes;
         private float _verticalSpeed;
         private float _pitch;
-        private bool _initialized;
 
         public void Initialize()
         {
             CharacterContr = GetComponent<CharacterController>();
             _player = GetComponent<PlayerViewController>();
             _waterVolumes = FindObjectsOfType<WaterVolumeController>();
-            _initialized = true;
         }
 
         private void Update()
         {
-            if (!_initialized)
-                return;
-
             var deltaTime = Time.deltaTime;
             var input = Locked ? Vector2.zero : MoveInput;
             var jump = Jump && !Locked;

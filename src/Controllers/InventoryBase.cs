@@ -19,7 +19,7 @@ namespace Assets.Scripts.Controllers
             get { return Slots.Length; }
         }
 
-        public virtual void Init(int maxSlotsAmount)
+        public void Init(int maxSlotsAmount)
         {
             Slots = new ItemHolder[maxSlotsAmount];
         }
@@ -101,7 +101,7 @@ namespace Assets.Scripts.Controllers
         }
 
         /// <summary>
-        /// Adds amount of the item in new stacks; returns how many did not fit.
+        /// Adds amount of the item as Add does; returns how many did not fit.
         /// </summary>
         public int AddItemsPack(ItemBase item, int amount)
         {

@@ -25,12 +25,9 @@ namespace Assets.Scripts.Models
         public TimeSpan TimeDiffSinceLastLogin { get; set; }
         public int LastAirDropDay { get; set; }
 
-        /// <summary>
-        /// Without a GameManager the one in the scene is used.
-        /// </summary>
         public virtual void Init(GameManager gameManager = null)
         {
-            GameManager = gameManager ?? FindObjectOfType<GameManager>();
+            GameManager = gameManager;
             StartGameTime = DateTime.Now;
 
             PlayerStatsManager = new PlayerStatsManager();

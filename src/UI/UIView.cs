@@ -19,7 +19,7 @@ namespace Assets.Scripts.UI
 		public Dictionary<string, object> ShowParams { get; private set; }
 
 		/// <summary>
-		/// A view made visible by the display manager counts as showing from here on.
+		/// A view whose object is already active (its prefab is saved active) counts as showing.
 		/// </summary>
 		public virtual void Init(GameManager gameManager)
 		{

@@ -22,10 +22,10 @@ namespace Assets.Scripts.WorkWithFiles
             return field != null && field.type == JSONObject.Type.NUMBER ? (int)field.n : defaultValue;
         }
 
-        public static float GetFloatField(JSONObject json, string name, float defaultValue = 0f)
+        public static float GetFloatField(JSONObject json, string name)
         {
             JSONObject field = json.GetField(name);
-            return field != null && field.type == JSONObject.Type.NUMBER ? field.n : defaultValue;
+            return field != null && field.type == JSONObject.Type.NUMBER ? field.n : 0f;
         }
 
         public static bool GetBoolField(JSONObject json, string name, bool defaultValue = false)

@@ -1,13 +1,12 @@
 // Small working replacement of the JSONObject plug-in (JSON tree: parse with System.Text.Json, print compact JSON).
 using System.Collections.Generic;
 using System.Globalization;
-using System.Linq;
 using System.Text;
 using System.Text.Encodings.Web;
 using System.Text.Json;
 
 /// <summary>
-/// A JSON value: NULL, STRING, NUMBER, OBJECT (keys + list), ARRAY (list), BOOL or BAKED (raw text).
+/// A JSON value: NULL, STRING, NUMBER, OBJECT (keys + list), ARRAY (list) or BOOL.
 /// Strings are held decoded in <see cref="str"/> and escaped by ToString, so any string added with
 /// AddField comes back unchanged after printing and parsing. (The plug-in kept strings in their
 /// escaped form; ParseUser's own escaping of Settings before AddField and its removal of
@@ -16,7 +15,7 @@ using System.Text.Json;
 /// </summary>
 public class JSONObject
 {
-    public enum Type { NULL, STRING, NUMBER, OBJECT, ARRAY, BOOL, BAKED }
+    public enum Type { NULL, STRING, NUMBER, OBJECT, ARRAY, BOOL }
 
     public Type type = Type.NULL;
     public List<JSONObject> list;
@@ -38,16 +37,8 @@ public class JSONObject
         }
     }
 
-    public JSONObject(string str) : this(str, -2, false, false)
-    {
-    }
-
-    /// <summary>
-    /// maxDepth below 0 means no limit; with a limit, deeper objects and arrays are kept as BAKED
-    /// raw text when storeExcessLevels is set and left out otherwise. strict rejects comments and
-    /// trailing commas.
-    /// </summary>
-    public JSONObject(string str, int maxDepth, bool storeExcessLevels, bool strict)
+    /// <summary>Comments and trailing commas are allowed, and there is no depth limit.</summary>
+    public JSONObject(string str)
     {
         if (string.IsNullOrWhiteSpace(str))
         {
@@ -55,14 +46,14 @@ public class JSONObject
         }
         var options = new JsonDocumentOptions
         {
-            AllowTrailingCommas = !strict,
-            CommentHandling = strict ? JsonCommentHandling.Disallow : JsonCommentHandling.Skip
+            AllowTrailingCommas = true,
+            CommentHandling = JsonCommentHandling.Skip
         };
         try
         {
             using (JsonDocument doc = JsonDocument.Parse(str, options))
             {
-                Read(doc.RootElement, maxDepth < 0 ? int.MaxValue : maxDepth, storeExcessLevels);
+                Read(doc.RootElement);
             }
         }
         catch (JsonException)
@@ -71,7 +62,15 @@ public class JSONObject
         }
     }
 
-    private void Read(JsonElement e, int depth, bool storeExcess)
+    /// <summary>
+    /// The plug-in's depth limit and strict mode are not kept: the one caller asks for no limit
+    /// (-2) and non-strict parsing, which is what the one-argument form does.
+    /// </summary>
+    public JSONObject(string str, int maxDepth, bool storeExcessLevels, bool strict) : this(str)
+    {
+    }
+
+    private void Read(JsonElement e)
     {
         switch (e.ValueKind)
         {
@@ -80,31 +79,28 @@ public class JSONObject
             case JsonValueKind.True:
             case JsonValueKind.False: type = Type.BOOL; b = e.GetBoolean(); break;
             case JsonValueKind.Object:
-            case JsonValueKind.Array:
-                if (depth < 0)
+                Container(Type.OBJECT);
+                foreach (JsonProperty member in e.EnumerateObject())
                 {
-                    type = Type.BAKED;
-                    str = e.GetRawText();
-                    break;
+                    keys.Add(member.Name);
+                    list.Add(Parsed(member.Value));
                 }
-                bool isObject = e.ValueKind == JsonValueKind.Object;
-                var members = isObject
-                    ? e.EnumerateObject().Select(p => new KeyValuePair<string, JsonElement>(p.Name, p.Value))
-                    : e.EnumerateArray().Select(v => new KeyValuePair<string, JsonElement>(null, v));
-                Container(isObject ? Type.OBJECT : Type.ARRAY);
-                foreach (KeyValuePair<string, JsonElement> member in members)
+                break;
+            case JsonValueKind.Array:
+                Container(Type.ARRAY);
+                foreach (JsonElement item in e.EnumerateArray())
                 {
-                    bool nested = member.Value.ValueKind == JsonValueKind.Object || member.Value.ValueKind == JsonValueKind.Array;
-                    if (!nested || depth > 0 || storeExcess)
-                    {
-                        var child = new JSONObject();
-                        child.Read(member.Value, depth - 1, storeExcess);
-                        keys?.Add(member.Key);
-                        list.Add(child);
-                    }
+                    list.Add(Parsed(item));
                 }
                 break;
         }
+    }
+
+    private static JSONObject Parsed(JsonElement e)
+    {
+        var child = new JSONObject();
+        child.Read(e);
+        return child;
     }
 
     /// <summary>Turns this object into an empty OBJECT or ARRAY.</summary>
@@ -115,20 +111,10 @@ public class JSONObject
         keys = t == Type.OBJECT ? new List<string>() : null;
     }
 
-    public int Count
-    {
-        get { return list == null ? -1 : list.Count; }
-    }
-
     /// <summary>The field's value, or null when there is no such field.</summary>
     public JSONObject this[string key]
     {
         get { return GetField(key); }
-    }
-
-    public JSONObject this[int index]
-    {
-        get { return list[index]; }
     }
 
     public bool HasField(string name)
@@ -148,17 +134,15 @@ public class JSONObject
 
     public void AddField(string name, float val) => AddField(name, new JSONObject(Type.NUMBER) { n = val });
 
-    public void AddField(string name, bool val) => AddField(name, new JSONObject(Type.BOOL) { b = val });
-
-    /// <summary>A NULL object becomes an OBJECT; an ARRAY keeps its type and only gets the value.</summary>
+    /// <summary>A NULL object becomes an OBJECT.</summary>
     public void AddField(string name, JSONObject obj)
     {
         if (type == Type.NULL)
         {
             Container(Type.OBJECT);
         }
-        keys?.Add(name);
-        list.Add(obj ?? new JSONObject());
+        keys.Add(name);
+        list.Add(obj);
     }
 
     /// <summary>A NULL object becomes an ARRAY.</summary>
@@ -168,16 +152,10 @@ public class JSONObject
         {
             Container(Type.ARRAY);
         }
-        list.Add(obj ?? new JSONObject());
+        list.Add(obj);
     }
 
     public void Add(string val) => Add(new JSONObject(Type.STRING) { str = val });
-
-    public void Add(int val) => Add(new JSONObject(Type.NUMBER) { n = val });
-
-    public void Add(float val) => Add(new JSONObject(Type.NUMBER) { n = val });
-
-    public void Add(bool val) => Add(new JSONObject(Type.BOOL) { b = val });
 
     /// <summary>Compact JSON text; a string added as null prints as "".</summary>
     public override string ToString()
@@ -194,7 +172,6 @@ public class JSONObject
             case Type.STRING: PrintString(sb, str); break;
             case Type.NUMBER: sb.Append(n.ToString("R", CultureInfo.InvariantCulture)); break;
             case Type.BOOL: sb.Append(b ? "true" : "false"); break;
-            case Type.BAKED: sb.Append(str); break;
             case Type.OBJECT:
             case Type.ARRAY:
                 sb.Append(type == Type.OBJECT ? '{' : '[');

@@ -17,14 +17,9 @@ namespace UnityEngine
         public string tag { get; set; } = "Untagged";
         public int layer { get; set; }
         public Transform transform { get; }
-        public GameObject gameObject => this;
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, false) { }
-        public GameObject(string name, params Type[] components) : this(name, false)
-        {
-            foreach (var t in components) AddComponent(t);
-        }
         internal GameObject(string name, bool asset)
         {
             this.name = name;
@@ -65,15 +60,12 @@ namespace UnityEngine
             foreach (var child in transform.Children.ToArray()) child.gameObject.RefreshActive();
         }
 
-        public bool CompareTag(string t) => tag == t;
-
         // ---- components ----
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
         public Component AddComponent(Type type)
         {
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var rt in new[] { req.m_Type0, req.m_Type1 })
-                    if (rt != null && GetComponent(rt) == null) AddComponent(rt);
+                if (GetComponent(req.m_Type0) == null) AddComponent(req.m_Type0);
             var c = AddComponentRaw(type);
             if (c is MonoBehaviour mb && activeInHierarchy) mb.Activated();
             return c;
@@ -88,8 +80,7 @@ namespace UnityEngine
 
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
         public Component GetComponent(Type type) => Components.FirstOrDefault(c => type.IsInstanceOfType(c));
-        public T[] GetComponents<T>() => Components.Where(c => c is T).Cast<T>().ToArray();
-        public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
+        public T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             var list = new List<T>();
@@ -102,17 +93,8 @@ namespace UnityEngine
             foreach (var c in go.Components) if (c is T t) list.Add(t);
             foreach (var child in go.transform.Children) Collect(child.gameObject, list, includeInactive);
         }
-        public T GetComponentInParent<T>()
-        {
-            for (var t = transform; t != null; t = t.parent)
-                if (t.gameObject.ActiveInTree && t.gameObject.GetComponent<T>() is T found && found != null) return found;
-            return default;
-        }
 
         // ---- messages ----
-        public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
-        public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
             bool received = false;
@@ -138,9 +120,6 @@ namespace UnityEngine
             }
             return null;
         }
-        public static GameObject FindWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
-        public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
-        public static GameObject[] FindGameObjectsWithTag(string tag) => Scene.Objects.Where(g => g.activeInHierarchy && g.tag == tag).ToArray();
 
         internal void DestroyNow()
         {
@@ -170,8 +149,6 @@ namespace UnityEngine
                         && !list.Any(o => o.GetParameters().Length == m.GetParameters().Length)));
             return Cache[(type, name)] = list.ToArray();
         }
-
-        internal static bool Has(MonoBehaviour target, string name) => Find(target.GetType(), name).Any(m => m.GetParameters().Length == 0);
 
         /// <summary>Calls the method whose one parameter takes the value, or else the one without parameters.</summary>
         internal static bool Send(MonoBehaviour target, string name, object value)

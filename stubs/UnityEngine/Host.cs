@@ -12,7 +12,7 @@ namespace UnityEngine
         internal static readonly List<GameObject> Objects = new List<GameObject>();
         internal static readonly List<MonoBehaviour> Behaviours = new List<MonoBehaviour>();
         internal static readonly List<Coroutine> Coroutines = new List<Coroutine>();
-        internal static readonly List<(Object obj, float at)> PendingDestroys = new List<(Object, float)>();
+        internal static readonly List<Object> PendingDestroys = new List<Object>();
 
         internal static void RunCoroutines(bool endOfFrame)
         {
@@ -23,12 +23,12 @@ namespace UnityEngine
 
         internal static void ProcessDestroys()
         {
-            while (true)
+            // an OnDestroy may destroy more
+            while (PendingDestroys.Count > 0)
             {
-                var due = PendingDestroys.Where(p => p.at <= Time.time).ToList();
-                if (due.Count == 0) return;
-                PendingDestroys.RemoveAll(p => p.at <= Time.time);
-                foreach (var (obj, _) in due) Object.DestroyImmediate(obj);
+                var due = PendingDestroys.ToArray();
+                PendingDestroys.Clear();
+                foreach (var obj in due) Object.DestroyImmediate(obj);
             }
         }
 
@@ -38,7 +38,6 @@ namespace UnityEngine
         {
             foreach (var b in Live())
             {
-                if (b._destroyed || !b.isActiveAndEnabled) continue;
                 if (!b._started) b.RunStart();
                 if (!b._destroyed && b.isActiveAndEnabled) Messages.Call(b, message);
             }
@@ -57,7 +56,7 @@ namespace UnityEngine
     /// </summary>
     public static class Host
     {
-        public static string ResourcesPath { get; set; } = Path.Combine(AppContext.BaseDirectory, "Resources");
+        internal static readonly string ResourcesPath = Path.Combine(AppContext.BaseDirectory, "Resources");
         /// <summary>Exceptions thrown by game code during messages and coroutines (each also logged).</summary>
         public static readonly List<Exception> Errors = new List<Exception>();
 
@@ -116,13 +115,11 @@ namespace UnityEngine
     {
         public static float deltaTime { get; private set; }
         public static float time { get; private set; }
-        public static float timeScale { get; set; } = 1f;
-        public static float fixedDeltaTime { get; set; } = 0.02f;
         public static int frameCount { get; private set; }
 
         internal static void Advance(float dt)
         {
-            deltaTime = dt * timeScale;
+            deltaTime = dt;
             time += deltaTime;
             frameCount++;
         }
@@ -130,8 +127,6 @@ namespace UnityEngine
         internal static void Reset()
         {
             deltaTime = time = 0;
-            timeScale = 1;
-            fixedDeltaTime = 0.02f;
             frameCount = 0;
         }
     }
@@ -169,14 +164,11 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>The keys the game reads, with Unity's values.</summary>
     public enum KeyCode
     {
-        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        Delete = 127, UpArrow = 273, DownArrow, RightArrow, LeftArrow, Insert, Home, End, PageUp, PageDown,
-        F1 = 282, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12,
-        RightShift = 303, LeftShift, RightControl, LeftControl, RightAlt, LeftAlt,
-        Mouse0 = 323, Mouse1, Mouse2
+        Space = 32, Alpha1 = 49, Alpha2, Alpha3, Alpha4, Alpha5,
+        A = 97, C = 99, D, E, F, H = 104, I, M = 109, R = 114, S, W = 119,
+        UpArrow = 273, DownArrow, RightArrow, LeftArrow, LeftShift = 304
     }
 }

@@ -2,7 +2,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine
 {
@@ -33,13 +32,6 @@ namespace UnityEngine
             if (!_enableSent) return;
             _enableSent = false;
             Messages.Call(this, "OnDisable");
-        }
-
-        internal void EnabledChanged()
-        {
-            if (!_awoken) return;
-            if (enabled && gameObject.activeInHierarchy) Activated();
-            else if (!enabled && _enableSent) { _enableSent = false; Messages.Call(this, "OnDisable"); }
         }
 
         internal void Destroying()
@@ -86,20 +78,18 @@ namespace UnityEngine
         }
     }
 
-    public class YieldInstruction { }
-
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float Seconds;
         public WaitForSeconds(float seconds) => Seconds = seconds;
     }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
+    public sealed class WaitForEndOfFrame { }
 
     /// <summary>A running coroutine: a stack of nested enumerators and what it waits for.</summary>
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
-        internal enum Wait { NextFrame, Seconds, EndOfFrame, Other }
+        internal enum Wait { NextFrame, Seconds, EndOfFrame }
 
         internal readonly MonoBehaviour Owner;
         internal readonly IEnumerator Routine;
@@ -108,7 +98,6 @@ namespace UnityEngine
         internal Wait Kind;
         int _resumeFrame;
         float _resumeTime;
-        Coroutine _other;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
@@ -118,8 +107,7 @@ namespace UnityEngine
         }
 
         internal bool Ready => !Done && (Kind == Wait.NextFrame && Time.frameCount >= _resumeFrame
-            || Kind == Wait.Seconds && Time.frameCount >= _resumeFrame && Time.time >= _resumeTime
-            || Kind == Wait.Other && _other.Done);
+            || Kind == Wait.Seconds && Time.frameCount >= _resumeFrame && Time.time >= _resumeTime);
 
         internal void Step()
         {
@@ -135,8 +123,6 @@ namespace UnityEngine
                     _stack.Pop();
                     if (_stack.Count > 0) continue;
                     Done = true;
-                    // a coroutine waiting on this one goes on at once
-                    foreach (var waiter in Scene.Coroutines.ToArray()) if (waiter.Kind == Wait.Other && waiter._other == this && !waiter.Done) waiter.Step();
                     return;
                 }
                 switch (top.Current)
@@ -145,9 +131,6 @@ namespace UnityEngine
                         Kind = Wait.Seconds; _resumeTime = Time.time + w.Seconds; _resumeFrame = Time.frameCount + 1; return;
                     case WaitForEndOfFrame _:
                         Kind = Wait.EndOfFrame; return;
-                    case Coroutine other:
-                        if (other.Done) continue;
-                        Kind = Wait.Other; _other = other; return;
                     case IEnumerator nested:
                         _stack.Push(nested); continue;
                     default:

@@ -33,47 +33,41 @@ namespace UnityEngine
             return an || bn ? an && bn : ReferenceEquals(a, b);
         }
         public static bool operator !=(Object a, Object b) => !(a == b);
-        public static implicit operator bool(Object o) => !IsNull(o);
 
         // ---- Destroy ----
-        public static void Destroy(Object obj) => Destroy(obj, 0f);
-        public static void Destroy(Object obj, float t)
+        /// <summary>At the end of the frame.</summary>
+        public static void Destroy(Object obj)
         {
-            if (!IsNull(obj)) Scene.PendingDestroys.Add((obj, Time.time + t));
+            if (!IsNull(obj)) Scene.PendingDestroys.Add(obj);
         }
         public static void DestroyImmediate(Object obj)
         {
             if (IsNull(obj)) return;
             if (obj is GameObject go) go.DestroyNow();
-            else if (obj is Transform) Debug.LogError("Destroying the transform component is not allowed.");
             else if (obj is Component c) c.DestroyNow(true);
             else obj._destroyed = true;
         }
-        public static void DontDestroyOnLoad(Object target) { }
 
         // ---- Find ----
-        public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
-        public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
-        public static Object FindObjectOfType(Type type) => FindObjectsOfType(type).FirstOrDefault();
-        public static Object[] FindObjectsOfType(Type type)
+        public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
+        public static T[] FindObjectsOfType<T>() where T : Object
         {
-            var result = new List<Object>();
+            var result = new List<T>();
             foreach (var go in Scene.Objects.ToArray())
             {
                 if (!go.activeInHierarchy) continue;
-                if (type.IsInstanceOfType(go)) result.Add(go);
-                foreach (var c in go.Components) if (type.IsInstanceOfType(c)) result.Add(c);
+                if (go is T g) result.Add(g);
+                foreach (var c in go.Components) if (c is T t) result.Add(t);
             }
             return result.ToArray();
         }
 
         // ---- Instantiate ----
-        public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, false, null, null);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent, false, null, null);
-        public static T Instantiate<T>(T original, Transform parent, bool instantiateInWorldSpace) where T : Object => (T)Clone(original, parent, instantiateInWorldSpace, null, null);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Clone(original, null, false, position, rotation);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Clone(original, parent, false, position, rotation);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Clone(original, null, false, position, rotation);
+        public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, null, null);
+        /// <summary>Under the parent, keeping the original's local pose.</summary>
+        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent, null, null);
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Clone(original, null, position, rotation);
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Clone(original, parent, position, rotation);
 
         /// <summary>
         /// Deep copy of the original's hierarchy (all child objects and their components). Fields are copied
@@ -82,11 +76,10 @@ namespace UnityEngine
         /// to the copies; arrays and lists are new; [Serializable] plain classes are copied, other classes shared.
         /// Awake/OnEnable run after the whole copy is built and placed.
         /// </summary>
-        static Object Clone(Object original, Transform parent, bool worldStays, Vector3? position, Quaternion? rotation)
+        static Object Clone(Object original, Transform parent, Vector3? position, Quaternion? rotation)
         {
             if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
-            var srcRoot = original as GameObject ?? (original as Component)?.gameObject;
-            if (srcRoot == null) throw new ArgumentException("Cannot instantiate " + original.GetType().Name);
+            var srcRoot = original as GameObject ?? throw new ArgumentException("Cannot instantiate " + original.GetType().Name);
             var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
             var copyRoot = CopyHierarchy(srcRoot, map);
             foreach (var pair in map.ToArray())
@@ -94,11 +87,11 @@ namespace UnityEngine
                     CopyFields(src, pair.Value, src.GetType(), map, 0);
             copyRoot.name = srcRoot.name + "(Clone)";
             var t = copyRoot.transform;
-            if (parent != null) t.SetParent(parent, worldStays);
+            if (parent != null) t.SetParent(parent, false);
             if (position.HasValue) { t.position = position.Value; t.rotation = rotation.Value; }
             copyRoot._isAsset = false;
             copyRoot.RefreshActive();
-            return map[original];
+            return copyRoot;
         }
 
         static GameObject CopyHierarchy(GameObject src, Dictionary<Object, Object> map)

@@ -4,59 +4,27 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
-
-    [Flags]
-    public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
+    public enum ForceMode { Impulse = 1 }
 
     public struct RaycastHit
     {
         public Collider collider { get; internal set; }
         public Vector3 point { get; set; }
-        public Vector3 normal { get; set; }
         public float distance { get; set; }
         public Transform transform => collider == null ? null : collider.transform;
-        public Rigidbody rigidbody => collider == null ? null : collider.attachedRigidbody;
     }
 
     public class Collider : Component
     {
-        [SerializeField] bool _enabled = true;
-        [SerializeField] bool _isTrigger;
-
         public Collider() => Physics.Colliders.Add(this);
         internal override void OnRemoved() => Physics.Colliders.Remove(this);
 
-        public bool enabled { get => _enabled; set => _enabled = value; }
-        public bool isTrigger { get => _isTrigger; set => _isTrigger = value; }
+        public bool enabled { get; set; } = true;
+        public bool isTrigger { get; set; }
         public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
-        public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
-        internal bool Live => _enabled && !_destroyed && gameObject != null && gameObject.activeInHierarchy;
+        internal bool Live => enabled && !_destroyed && gameObject != null && gameObject.activeInHierarchy;
 
-        public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
-        {
-            hitInfo = default;
-            if (!Live || !RayCheck(ray, out var d, out var n) || d > maxDistance) return false;
-            hitInfo = new RaycastHit { collider = this, point = ray.GetPoint(d), normal = n, distance = d };
-            return true;
-        }
-
-        internal virtual bool RayCheck(Ray ray, out float distance, out Vector3 normal)
-        {
-            normal = Vector3.up;
-            var b = bounds;
-            if (!b.RayEntry(ray, out distance)) return false;
-            var p = ray.GetPoint(distance);
-            float best = float.MaxValue;
-            for (int i = 0; i < 3; i++)
-            {
-                float dMin = Math.Abs(p[i] - b.min[i]), dMax = Math.Abs(p[i] - b.max[i]);
-                var axis = Vector3.zero;
-                if (dMin < best) { best = dMin; axis[i] = -1; normal = axis; }
-                if (dMax < best) { best = dMax; axis[i] = 1; normal = axis; }
-            }
-            return true;
-        }
+        internal virtual bool RayCheck(Ray ray, out float distance) => bounds.RayEntry(ray, out distance);
 
         /// <summary>World axis-aligned box around the local box (center, size) moved by the transform.</summary>
         internal Bounds LocalBoxToWorld(Vector3 center, Vector3 size)
@@ -81,9 +49,8 @@ namespace UnityEngine
     {
         public override Bounds bounds => new Bounds(transform.position, new Vector3(100000f, 0, 100000f));
 
-        internal override bool RayCheck(Ray ray, out float distance, out Vector3 normal)
+        internal override bool RayCheck(Ray ray, out float distance)
         {
-            normal = Vector3.up;
             distance = 0;
             float h = transform.position.y;
             if (ray.direction.y >= 0 || ray.origin.y < h) return false;
@@ -95,14 +62,11 @@ namespace UnityEngine
     /// <summary>A kinematic mover: slides freely, stops at solid colliders in the way, stands on tops and the terrain.</summary>
     public class CharacterController : Collider
     {
+        const float StepOffset = 0.3f;
         public float height { get; set; } = 2f;
         public float radius { get; set; } = 0.5f;
         public Vector3 center { get; set; } = Vector3.zero;
-        public float stepOffset { get; set; } = 0.3f;
-        public float slopeLimit { get; set; } = 45f;
         public bool isGrounded { get; private set; }
-        public Vector3 velocity { get; private set; }
-        public CollisionFlags collisionFlags { get; private set; }
 
         public override Bounds bounds
         {
@@ -114,74 +78,48 @@ namespace UnityEngine
             }
         }
 
-        public CollisionFlags Move(Vector3 motion)
+        public void Move(Vector3 motion)
         {
-            if (!Live) { Debug.LogError("CharacterController.Move called on inactive controller"); return CollisionFlags.None; }
-            var flags = CollisionFlags.None;
-            var start = transform.position;
+            if (!Live) { Debug.LogError("CharacterController.Move called on inactive controller"); return; }
             var b = bounds;
             var horizontal = new Vector3(motion.x, 0, motion.z);
             if (horizontal.sqrMagnitude > 0)
             {
                 var moved = new Bounds(b.center + horizontal, b.size);
-                if (Physics.Blocked(this, b, moved, b.min.y + stepOffset)) flags |= CollisionFlags.Sides;
-                else { transform.position += horizontal; b = moved; }
+                if (!Physics.Blocked(this, b, moved, b.min.y + StepOffset)) { transform.position += horizontal; b = moved; }
             }
-            float feet = b.min.y, support = Physics.SupportHeight(this, b, feet + stepOffset);
+            float feet = b.min.y, support = Physics.SupportHeight(this, b, feet + StepOffset);
             float dy = motion.y;
             isGrounded = feet + dy <= support;
-            if (isGrounded) { dy = support - feet; flags |= CollisionFlags.Below; }
+            if (isGrounded) dy = support - feet;
             transform.position += new Vector3(0, dy, 0);
-            velocity = Time.deltaTime > 0 ? (transform.position - start) / Time.deltaTime : Vector3.zero;
-            return collisionFlags = flags;
         }
-
-        /// <summary>Moves at the given speed (y ignored), with gravity; true when grounded.</summary>
-        public bool SimpleMove(Vector3 speed)
-        {
-            _fallSpeed = isGrounded ? 0 : _fallSpeed + Physics.gravity.y * Time.deltaTime;
-            Move(new Vector3(speed.x, _fallSpeed, speed.z) * Time.deltaTime);
-            return isGrounded;
-        }
-        float _fallSpeed;
     }
 
+    /// <summary>A body of unit mass.</summary>
     public class Rigidbody : Component
     {
+        Vector3 _velocity;
+
         public Rigidbody() => Physics.Bodies.Add(this);
         internal override void OnRemoved() => Physics.Bodies.Remove(this);
 
-        public Vector3 velocity { get; set; }
-        public float mass { get; set; } = 1f;
-        public bool isKinematic { get; set; }
-        public bool useGravity { get; set; } = true;
-
-        public void AddForce(Vector3 force) => AddForce(force, ForceMode.Force);
-        public void AddForce(Vector3 force, ForceMode mode)
-        {
-            if (isKinematic) return;
-            switch (mode)
-            {
-                case ForceMode.Force: velocity += force * (Time.deltaTime / mass); break;
-                case ForceMode.Acceleration: velocity += force * Time.deltaTime; break;
-                case ForceMode.Impulse: velocity += force / mass; break;
-                default: velocity += force; break;
-            }
-        }
+        /// <summary>An impulse: the velocity changes by the force.</summary>
+        public void AddForce(Vector3 force, ForceMode mode) => _velocity += force;
 
         /// <summary>Plain integration: gravity, then a move that stops on tops of solid colliders below.</summary>
         internal void Step(float dt)
         {
-            if (isKinematic || !gameObject.activeInHierarchy) return;
-            if (useGravity) velocity += Physics.gravity * dt;
+            if (!gameObject.activeInHierarchy) return;
+            _velocity += Physics.Gravity * dt;
             var col = GetComponent<Collider>();
             var b = col != null ? col.bounds : new Bounds(transform.position, Vector3.zero);
-            var delta = velocity * dt;
+            var delta = _velocity * dt;
             float support = Physics.SupportHeight(col, b, b.min.y + 0.01f);
             if (delta.y <= 0 && b.min.y + delta.y <= support)
             {
                 delta.y = support - b.min.y;
-                velocity = new Vector3(velocity.x, 0, velocity.z);
+                _velocity = new Vector3(_velocity.x, 0, _velocity.z);
             }
             transform.position += delta;
         }
@@ -189,32 +127,25 @@ namespace UnityEngine
 
     public static class Physics
     {
-        public const int IgnoreRaycastLayer = 1 << 2;
-        public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-        public const int AllLayers = ~0;
-        public static Vector3 gravity { get; set; } = new Vector3(0, -9.81f, 0);
-        public static bool queriesHitTriggers { get; set; } = true;
+        const int IgnoreRaycastLayer = 2;
+        internal static readonly Vector3 Gravity = new Vector3(0, -9.81f, 0);
 
         internal static readonly List<Collider> Colliders = new List<Collider>();
         internal static readonly List<Rigidbody> Bodies = new List<Rigidbody>();
         static HashSet<(Collider, Collider)> _touching = new HashSet<(Collider, Collider)>();
 
-        public static bool Raycast(Ray ray) => Raycast(ray, out _, float.PositiveInfinity, DefaultRaycastLayers);
-        public static bool Raycast(Ray ray, float maxDistance) => Raycast(ray, out _, maxDistance, DefaultRaycastLayers);
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo) => Raycast(ray, out hitInfo, float.PositiveInfinity, DefaultRaycastLayers);
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) => Raycast(ray, out hitInfo, maxDistance, DefaultRaycastLayers);
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity) => Raycast(new Ray(origin, direction), out _, maxDistance, DefaultRaycastLayers);
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) => Raycast(new Ray(origin, direction), out hitInfo, maxDistance, layerMask);
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo) => Raycast(ray, out hitInfo, float.PositiveInfinity);
 
-        /// <summary>Nearest hit among enabled colliders of active objects in the mask's layers.</summary>
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
+        /// <summary>Nearest hit among enabled colliders (triggers too) of active objects not on the Ignore Raycast layer.</summary>
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
         {
             hitInfo = default;
             bool found = false;
             foreach (var c in Colliders)
             {
-                if (!c.Live || (layerMask & (1 << c.gameObject.layer)) == 0 || c.isTrigger && !queriesHitTriggers) continue;
-                if (c.Raycast(ray, out var hit, maxDistance) && (!found || hit.distance < hitInfo.distance)) { hitInfo = hit; found = true; }
+                if (!c.Live || c.gameObject.layer == IgnoreRaycastLayer || !c.RayCheck(ray, out var d) || d > maxDistance || found && d >= hitInfo.distance) continue;
+                hitInfo = new RaycastHit { collider = c, point = ray.GetPoint(d), distance = d };
+                found = true;
             }
             return found;
         }
@@ -279,7 +210,6 @@ namespace UnityEngine
             Colliders.Clear();
             Bodies.Clear();
             _touching.Clear();
-            gravity = new Vector3(0, -9.81f, 0);
         }
     }
 }

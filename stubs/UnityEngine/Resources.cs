@@ -9,9 +9,8 @@
 //     "children": [ { "name": "Bonfire", "active": false, "components": [] } ] }
 // "type": a full or short type name, searched in every loaded assembly. Every other key of a component
 // sets the field or property of that name (public or private, inherited too), converted by its type:
-// number, bool, string, enum by name, [x,y] / [x,y,z] / [x,y,z,w] to Vector2 / Vector3 / Vector4 / Color /
-// Quaternion (three numbers are Euler angles), an array to T[] or List<T>, an object to a plain class (its
-// members set the same way) or to Dictionary<string, T>.
+// number, bool, string, enum by name, [x,y,z] to Vector3 or to Quaternion (Euler angles), an array to T[]
+// or List<T>.
 // "#" is the prefab's root and "#A/B" the object at path A/B below it; the member's type picks the GameObject,
 // its Transform or its component of that type. "@path" is another resource: Resources.Load(path, member type).
 // A loaded prefab is an inactive template (not in the scene); Instantiate makes live copies of it. As in
@@ -28,11 +27,8 @@ namespace UnityEngine
 {
     public class TextAsset : Object
     {
-        public TextAsset() : this("") { }
         public TextAsset(string text) => this.text = text;
         public string text { get; }
-        public byte[] bytes => System.Text.Encoding.UTF8.GetBytes(text);
-        public override string ToString() => text;
     }
 
     public static class Resources
@@ -44,12 +40,9 @@ namespace UnityEngine
 
         public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
 
-        /// <summary>Loads a prefab template, a component on one, a text asset, or a placeholder asset; null when no file.</summary>
-        public static Object Load(string path, Type systemTypeInstance)
+        /// <summary>Loads a prefab template, a text asset, or a placeholder asset; null when no file.</summary>
+        public static Object Load(string path, Type type)
         {
-            var type = systemTypeInstance == typeof(Object) ? typeof(GameObject) : systemTypeInstance;
-            if (typeof(Component).IsAssignableFrom(type) || type.IsInterface)
-                return Load(path, typeof(GameObject)) is GameObject g ? g.GetComponent(type) as Object : null;
             if (Cache.TryGetValue((path, type), out var cached)) return cached;
             var file = FindFile(path, type == typeof(GameObject) ? new[] { ".json" } : type == typeof(TextAsset) ? new[] { ".json", ".txt" } : null);
             if (file == null) return null;
@@ -68,14 +61,13 @@ namespace UnityEngine
             return Cache[(path, type)] = result;
         }
 
-        public static T[] LoadAll<T>(string path) where T : Object => LoadAll(path, typeof(T)).Cast<T>().ToArray();
-        public static Object[] LoadAll(string path, Type systemTypeInstance)
+        public static T[] LoadAll<T>(string path) where T : Object
         {
             var dir = Path.Combine(Host.ResourcesPath, path);
-            if (!Directory.Exists(dir)) return new Object[0];
+            if (!Directory.Exists(dir)) return new T[0];
             return Directory.GetFiles(dir, "*", SearchOption.AllDirectories).OrderBy(f => f, StringComparer.Ordinal)
                 .Select(f => Path.ChangeExtension(Path.GetRelativePath(Host.ResourcesPath, f), null).Replace('\\', '/')).Distinct()
-                .Select(p => Load(p, systemTypeInstance)).Where(o => o != null).ToArray();
+                .Select(p => (T)Load(p, typeof(T))).Where(o => o != null).ToArray();
         }
 
         static string FindFile(string path, string[] extensions)
@@ -157,17 +149,13 @@ namespace UnityEngine
                     var f = t.GetField(name, flags);
                     if (f != null) return (f.FieldType, f.SetValue);
                     var p = t.GetProperty(name, flags);
-                    if (p == null) continue;
-                    if (p.SetMethod != null) return (p.PropertyType, p.SetValue);
-                    var backing = t.GetField("<" + name + ">k__BackingField", flags);
-                    if (backing != null) return (backing.FieldType, backing.SetValue);
+                    if (p?.SetMethod != null) return (p.PropertyType, p.SetValue);
                 }
                 return (null, null);
             }
 
             object Convert(JsonElement v, Type type)
             {
-                if (v.ValueKind == JsonValueKind.Null) return type.IsValueType ? Activator.CreateInstance(type) : null;
                 if (v.ValueKind == JsonValueKind.String)
                 {
                     var s = v.GetString();
@@ -176,19 +164,14 @@ namespace UnityEngine
                     if (s.StartsWith("@")) return Load(s.Substring(1), type);
                     if (type.IsEnum) return Enum.Parse(type, s, true);
                 }
-                if (type.IsEnum) return Enum.ToObject(type, v.GetInt64());
                 if (type == typeof(bool)) return v.GetBoolean();
-                if (type == typeof(string)) return v.ToString();
-                if (type.IsPrimitive || type == typeof(decimal)) return System.Convert.ChangeType(v.GetDouble(), type, System.Globalization.CultureInfo.InvariantCulture);
+                if (type.IsPrimitive) return System.Convert.ChangeType(v.GetDouble(), type, System.Globalization.CultureInfo.InvariantCulture);
                 if (v.ValueKind == JsonValueKind.Array)
                 {
                     var items = v.EnumerateArray().ToList();
-                    float F(int i) => i < items.Count ? items[i].GetSingle() : 0;
-                    if (type == typeof(Vector2)) return new Vector2(F(0), F(1));
+                    float F(int i) => items[i].GetSingle();
                     if (type == typeof(Vector3)) return new Vector3(F(0), F(1), F(2));
-                    if (type == typeof(Vector4)) return new Vector4(F(0), F(1), F(2), F(3));
-                    if (type == typeof(Color)) return new Color(F(0), F(1), F(2), items.Count > 3 ? F(3) : 1);
-                    if (type == typeof(Quaternion)) return items.Count == 3 ? Quaternion.Euler(F(0), F(1), F(2)) : new Quaternion(F(0), F(1), F(2), F(3));
+                    if (type == typeof(Quaternion)) return Quaternion.Euler(F(0), F(1), F(2));
                     if (type.IsArray)
                     {
                         var a = Array.CreateInstance(type.GetElementType(), items.Count);
@@ -202,19 +185,6 @@ namespace UnityEngine
                         return list;
                     }
                 }
-                if (v.ValueKind == JsonValueKind.Object)
-                {
-                    if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(Dictionary<,>))
-                    {
-                        var dict = (IDictionary)Activator.CreateInstance(type);
-                        var args = type.GetGenericArguments();
-                        foreach (var p in v.EnumerateObject()) dict[System.Convert.ChangeType(p.Name, args[0])] = Convert(p.Value, args[1]);
-                        return dict;
-                    }
-                    var obj = Activator.CreateInstance(type, true);
-                    SetMembers(obj, v);
-                    return obj;
-                }
                 throw new FormatException("Cannot convert " + v + " to " + type.FullName);
             }
 
@@ -222,7 +192,7 @@ namespace UnityEngine
             {
                 var t = path.Length == 0 ? _root.transform : _root.transform.Find(path);
                 if (t == null) throw new ArgumentException("Prefab " + _root.name + " has no object at #" + path);
-                if (type == typeof(GameObject) || type == typeof(Object)) return t.gameObject;
+                if (type == typeof(GameObject)) return t.gameObject;
                 if (type == typeof(Transform)) return t;
                 return t.GetComponent(type);
             }

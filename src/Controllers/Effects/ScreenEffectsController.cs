@@ -20,9 +20,6 @@ namespace Assets.Scripts.Controllers.Effects
 
         private void Update()
         {
-            if (_gameManager == null)
-                return;
-
             var underWater = _gameManager.LevelManager.Player.IsUnderWater;
             if (UnderwaterEffect.activeSelf != underWater)
                 UnderwaterEffect.SetActive(underWater);

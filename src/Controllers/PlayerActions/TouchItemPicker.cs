@@ -48,7 +48,7 @@ namespace Assets.Scripts.Controllers.PlayerActions
         private void OnTriggerEnter(Collider other)
         {
             var item = other.GetComponent<SwimmingItemController>();
-            if (item != null && _player != null && !_player.IsDead)
+            if (item != null && !_player.IsDead)
                 PickItem(item);
         }
     }

@@ -1,18 +1,15 @@
 using Assets.Scripts.Controllers.World.Base;
-using Assets.Scripts.Models.FactoryManager;
 using UnityEngine;
 
 namespace Assets.Scripts.Controllers.World
 {
     /// <summary>
-    /// An item lying in the world. Each frame it reports its squared distance to the player, so
-    /// the player knows the nearest item to pick up. A spawned item gets its stack through Init;
-    /// one placed in the level makes Amount of the item named ItemType at start.
+    /// An item lying in the world, holding the stack given to Init. Each frame it reports its
+    /// squared distance to the player, so the player knows the nearest item to pick up.
     /// </summary>
     public class WorldItem : MonoBehaviour
     {
         public string ItemType;
-        public int Amount = 1;
 
         public ItemHolder ItemHolder { get; private set; }
         public int GlobalId { get; set; }
@@ -25,12 +22,6 @@ namespace Assets.Scripts.Controllers.World
             _gameManager = gameManager;
             ItemHolder = itemHolder;
             ItemType = itemHolder.Item.Names[0];
-        }
-
-        private void Start()
-        {
-            if (ItemHolder == null)
-                Init(FindObjectOfType<GameManager>(), ItemHolderFactory.GetItem(ItemType, Amount));
         }
 
         private void Update()

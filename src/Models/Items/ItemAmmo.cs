@@ -10,7 +10,6 @@ namespace Assets.Scripts.Models.Items
 	{
 		public ItemAmmo() : base(null)
 		{
-			CraftCategory = CraftCategory.Weapons;
 		}
 
 		/// <summary>
@@ -22,17 +21,12 @@ namespace Assets.Scripts.Models.Items
 			result.Names = MyJsonHelper.GetListStringField(jsonObj, "names");
 			result.LocalizedName = MyJsonHelper.GetStringField(jsonObj, "localized_name");
 			result.Icon = MyJsonHelper.GetStringField(jsonObj, "icon");
-			result.Prefab = MyJsonHelper.GetStringField(jsonObj, "prefab");
 			string localizedDescription = MyJsonHelper.GetStringField(jsonObj, "localized_description");
 			if (!string.IsNullOrEmpty(localizedDescription))
 			{
 				result.LocalizedDescription = localizedDescription;
 			}
-			result.ShopPrice = new Controllers.LockedData.LockedInt();
-			result.ShopPrice.Value = MyJsonHelper.GetIntField(jsonObj, "shop_price");
 			result.CraftTime = MyJsonHelper.GetFloatField(jsonObj, "craft_time");
-			result.CraftPointsToLearn = MyJsonHelper.GetFloatField(jsonObj, "craft_points_to_learn");
-			result.NeedWorkbench = MyJsonHelper.GetBoolField(jsonObj, "need_workbench");
 			result.IsStackable = MyJsonHelper.GetBoolField(jsonObj, "is_stackable");
 			result.MaxInSlot = MyJsonHelper.GetIntField(jsonObj, "max_in_slot");
 			result.Recipe = MyJsonHelper.GetDictStringInt(jsonObj, "recipe");

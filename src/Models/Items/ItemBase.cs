@@ -21,7 +21,7 @@ namespace Assets.Scripts.Models.Items
 		public string CategoryIcon;
 		public string Prefab;
 		public string DefaultSpawnPrefab;
-		public LockedInt ShopPrice = new LockedInt();
+		public LockedInt ShopPrice;
 		public float CraftTime;
 		public float CraftPointsToLearn;
 		public bool NeedWorkbench;

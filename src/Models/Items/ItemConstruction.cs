@@ -33,12 +33,8 @@ namespace Assets.Scripts.Models.Items
 				result.LocalizedDescription = localizedDescription;
 			}
 			result.ConstructionType = (ConstructionObjectType)Enum.Parse(typeof(ConstructionObjectType), MyJsonHelper.GetStringField(jsonObj, "construction_type"), true);
-			result.ShopPrice = new Controllers.LockedData.LockedInt();
-			result.ShopPrice.Value = MyJsonHelper.GetIntField(jsonObj, "shop_price");
 			result.CraftTime = MyJsonHelper.GetFloatField(jsonObj, "craft_time");
-			result.CraftPointsToLearn = MyJsonHelper.GetFloatField(jsonObj, "craft_points_to_learn");
 			result.MaxConditionPoints = MyJsonHelper.GetFloatField(jsonObj, "max_condition_points");
-			result.NeedWorkbench = MyJsonHelper.GetBoolField(jsonObj, "need_workbench");
 			result.Recipe = MyJsonHelper.GetDictStringInt(jsonObj, "recipe");
 			return result;
 		}

@@ -9,7 +9,6 @@ namespace Assets.Scripts.Models.Items
 	{
 		public ItemConstructionCustom() : base(null)
 		{
-			CraftCategory = CraftCategory.Decor;
 		}
 
 		/// <summary>
@@ -27,12 +26,8 @@ namespace Assets.Scripts.Models.Items
 			{
 				result.LocalizedDescription = localizedDescription;
 			}
-			result.ShopPrice = new Controllers.LockedData.LockedInt();
-			result.ShopPrice.Value = MyJsonHelper.GetIntField(jsonObj, "shop_price");
 			result.CraftTime = MyJsonHelper.GetFloatField(jsonObj, "craft_time");
-			result.CraftPointsToLearn = MyJsonHelper.GetFloatField(jsonObj, "craft_points_to_learn");
 			result.MaxConditionPoints = MyJsonHelper.GetFloatField(jsonObj, "max_condition_points");
-			result.NeedWorkbench = MyJsonHelper.GetBoolField(jsonObj, "need_workbench");
 			result.Recipe = MyJsonHelper.GetDictStringInt(jsonObj, "recipe");
 			return result;
 		}

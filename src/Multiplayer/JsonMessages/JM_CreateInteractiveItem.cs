@@ -1,16 +1,13 @@
 using System;
-using System.Collections.Generic;
 
 namespace Assets.Scripts.Multiplayer.JsonMessages
 {
     /// <summary>
-    /// Creates ground-placed interactive objects. CurrentFreeId is the sender's next free id,
-    /// -1 when it sent none.
+    /// Creates ground-placed interactive objects. Its handler,
+    /// WorldObjectsCreator.CreateGroundPlacementObjectIncoming, is empty, so it carries no fields.
     /// </summary>
     [Serializable]
     public class JM_CreateInteractiveItem
     {
-        public List<JM_WorldObjectData> Items = new List<JM_WorldObjectData>();
-        public int CurrentFreeId = -1;
     }
 }

@@ -79,7 +79,6 @@ namespace Assets.Scripts.UI.HUD
 				UIEventListener.Get(button).onClick = ConstructionTypeButtonClicked;
 			}
 
-			FishingWidget.Initialize(gameManager);
 			ActionButtons.UseButton.FillSprite.fillAmount = 0;
 			DamageEffect.alpha = 0;
 			SwitchHudMode(MainHudMode.Simple);
@@ -175,7 +174,7 @@ namespace Assets.Scripts.UI.HUD
 			}
 		}
 
-		private static void ShowStat(UiProgressBarController bar, PlayerStatBase stat)
+		public static void ShowStat(UiProgressBarController bar, PlayerStatBase stat)
 		{
 			bar.SetFillAmount((stat.CurrentValue - stat.MinValue) / (stat.MaxValue - stat.MinValue));
 		}

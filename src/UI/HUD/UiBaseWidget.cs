@@ -4,16 +4,13 @@ using UnityEngine;
 namespace Assets.Scripts.UI.HUD
 {
 	/// <summary>
-	/// Base of the small UI widgets: Initialize keeps the game manager and runs the widget's own
-	/// set-up; Enable and Disable show and hide the widget's object.
+	/// Base of the small UI widgets: Initialize runs the widget's own set-up; Enable and Disable
+	/// show and hide the widget's object.
 	/// </summary>
 	public class UiBaseWidget : MonoBehaviour
 	{
-		protected GameManager GameManager;
-
 		public void Initialize(GameManager gameManager)
 		{
-			GameManager = gameManager;
 			OnInitialize();
 		}
 

@@ -31,8 +31,8 @@ namespace Assets.Scripts.UI.IngameMenuPanels
 
 		private static void ShowStat(UiProgressBarController bar, PlayerStatBase stat)
 		{
-			bar.SetFillAmount((stat.CurrentValue - stat.MinValue) / (stat.MaxValue - stat.MinValue),
-				Localization.Get(stat.StatNameLocalized) + " " + (int)stat.CurrentValue + "/" + (int)stat.MaxValue);
+			PlayerMainHUD.ShowStat(bar, stat);
+			bar.TextLabel.text = Localization.Get(stat.StatNameLocalized) + " " + (int)stat.CurrentValue + "/" + (int)stat.MaxValue;
 		}
 	}
 }

@@ -3,29 +3,15 @@ using UnityEngine;
 
 public static class NGUITools
 {
-    /// <summary>A new empty child at the parent's origin, on the parent's layer.</summary>
-    public static GameObject AddChild(GameObject parent)
-    {
-        var go = new GameObject();
-        Attach(go, parent);
-        return go;
-    }
-
     /// <summary>A copy of the prefab under the parent, at local zero with unit scale, on the parent's layer.</summary>
     public static GameObject AddChild(GameObject parent, GameObject prefab)
     {
         GameObject go = Object.Instantiate(prefab, parent.transform);
-        Attach(go, parent);
-        return go;
-    }
-
-    private static void Attach(GameObject go, GameObject parent)
-    {
         Transform t = go.transform;
-        t.SetParent(parent.transform, false);
         t.localPosition = Vector3.zero;
         t.localRotation = Quaternion.identity;
         t.localScale = Vector3.one;
         go.layer = parent.layer;
+        return go;
     }
 }

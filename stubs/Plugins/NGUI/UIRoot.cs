@@ -4,30 +4,22 @@ using UnityEngine;
 
 public class UIRoot : MonoBehaviour
 {
-    public enum Scaling { Flexible, Constrained }
+    private const int MinimumHeight = 320;
+    private const int MaximumHeight = 1536;
 
     /// <summary>The enabled roots, in the order they were enabled.</summary>
     public static List<UIRoot> list = new List<UIRoot>();
 
-    public Scaling scalingStyle = Scaling.Flexible;
-    public int manualHeight = 720;
-    public int minimumHeight = 320;
-    public int maximumHeight = 1536;
-
     /// <summary>
-    /// UI units per screen pixel: Constrained maps the screen to manualHeight units; Flexible is 1
-    /// while the screen height is within minimumHeight..maximumHeight and clamps to them outside.
+    /// UI units per screen pixel, as NGUI's flexible scaling gives it: 1 while the screen height is
+    /// within 320..1536, clamped to those heights outside.
     /// </summary>
     public float pixelSizeAdjustment
     {
         get
         {
             int height = Mathf.Max(2, Screen.height);
-            if (scalingStyle == Scaling.Constrained)
-            {
-                return (float)manualHeight / height;
-            }
-            return (float)Mathf.Clamp(height, minimumHeight, maximumHeight) / height;
+            return (float)Mathf.Clamp(height, MinimumHeight, MaximumHeight) / height;
         }
     }
 

@@ -5,17 +5,11 @@ namespace UnityStandardAssets.Utility
 {
     public class WaypointCircuit : MonoBehaviour
     {
-        /// <summary>The route's points in order; when left empty the route is this object's children.</summary>
-        public Transform[] items = new Transform[0];
-
+        /// <summary>The route's points in order: this object's children.</summary>
         public Transform[] Waypoints
         {
             get
             {
-                if (items != null && items.Length > 0)
-                {
-                    return items;
-                }
                 var children = new Transform[transform.childCount];
                 for (int i = 0; i < children.Length; i++)
                 {

@@ -10,38 +10,24 @@ namespace UnityStandardAssets.Utility
     /// </summary>
     public class WaypointProgressTracker : MonoBehaviour
     {
-        [SerializeField] private WaypointCircuit circuit;
+        private WaypointCircuit circuit;
         public float pointToPointThreshold = 4f;
-        /// <summary>The object steered towards; made at Start when none is set.</summary>
+        /// <summary>The object steered towards.</summary>
         public Transform target;
 
         private int _progressNum;
-
-        private void Start()
-        {
-            if (target == null)
-            {
-                target = new GameObject(name + " Waypoint Target").transform;
-            }
-            Reset();
-        }
 
         /// <summary>Follows the given circuit from its first waypoint.</summary>
         public void SetWaypointCircuit(WaypointCircuit newCircuit)
         {
             circuit = newCircuit;
-            Reset();
-        }
-
-        public void Reset()
-        {
             _progressNum = 0;
             MoveTarget();
         }
 
         private void Update()
         {
-            if (!HasRoute())
+            if (circuit == null)
             {
                 return;
             }
@@ -54,17 +40,9 @@ namespace UnityStandardAssets.Utility
 
         private void MoveTarget()
         {
-            if (HasRoute())
-            {
-                Transform waypoint = circuit.Waypoints[_progressNum];
-                target.position = waypoint.position;
-                target.rotation = waypoint.rotation;
-            }
-        }
-
-        private bool HasRoute()
-        {
-            return circuit != null && target != null && circuit.Waypoints.Length > 0;
+            Transform waypoint = circuit.Waypoints[_progressNum];
+            target.position = waypoint.position;
+            target.rotation = waypoint.rotation;
         }
     }
 }

@@ -27,7 +27,6 @@ namespace Assets.Scripts.Controllers.World.Spawn
         private GameManager _gameManager;
         private float _waterLevel;
         private float _spawnTimer;
-        private bool _initialized;
 
         /// <summary>
         /// The surface is the top of the sea's water volume, or 0 when the level has none.
@@ -36,8 +35,7 @@ namespace Assets.Scripts.Controllers.World.Spawn
         {
             _gameManager = gameManager;
             var water = FindObjectOfType<WaterVolumeController>();
-            _waterLevel = water != null ? water.GetComponent<Collider>().bounds.max.y : 0f;
-            _initialized = true;
+            _waterLevel = water != null ? water.SurfaceHeight : 0f;
         }
 
         public Vector3 GetRandomSwimPoint()
@@ -49,10 +47,6 @@ namespace Assets.Scripts.Controllers.World.Spawn
 
         private void Update()
         {
-            if (!_initialized)
-            {
-                return;
-            }
             FreeFishes();
 
             _spawnTimer -= Time.deltaTime;

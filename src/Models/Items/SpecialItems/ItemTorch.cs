@@ -16,18 +16,13 @@ namespace Assets.Scripts.Models.Items.SpecialItems
 			result.Names = MyJsonHelper.GetListStringField(jsonObj, "names");
 			result.LocalizedName = MyJsonHelper.GetStringField(jsonObj, "localized_name");
 			result.Icon = MyJsonHelper.GetStringField(jsonObj, "icon");
-			result.Prefab = MyJsonHelper.GetStringField(jsonObj, "prefab");
 			result.InHandPrefab = MyJsonHelper.GetStringField(jsonObj, "in_hand_prefab");
 			string localizedDescription = MyJsonHelper.GetStringField(jsonObj, "localized_description");
 			if (!string.IsNullOrEmpty(localizedDescription))
 			{
 				result.LocalizedDescription = localizedDescription;
 			}
-			result.ShopPrice = new Controllers.LockedData.LockedInt();
-			result.ShopPrice.Value = MyJsonHelper.GetIntField(jsonObj, "shop_price");
 			result.CraftTime = MyJsonHelper.GetFloatField(jsonObj, "craft_time");
-			result.CraftPointsToLearn = MyJsonHelper.GetFloatField(jsonObj, "craft_points_to_learn");
-			result.NeedWorkbench = MyJsonHelper.GetBoolField(jsonObj, "need_workbench");
 			result.Recipe = MyJsonHelper.GetDictStringInt(jsonObj, "recipe");
 			return result;
 		}
