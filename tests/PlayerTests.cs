@@ -125,7 +125,8 @@ namespace Tests
             Assert.True(panel.IsShowing);
             Assert.True(panel.InventoryBoxPanel.gameObject.activeSelf);
             Assert.Same(box.Inventory, panel.InventoryBoxPanel.Slots[0].Inventory);
-            panel.Close();
+            Host.Click(p.Interface.MainHud.InventoryButton);
+            Assert.False(p.MoveController.Locked);
             Object.Destroy(box.gameObject);
             Host.Frame();
 
@@ -178,16 +179,16 @@ namespace Tests
             ClickSlot(p, 0);
             Assert.NotNull(p.Inventory.QuickSlots[0]);
 
-            p.Interface.InventoryPanel.Close();
+            Host.Click(hud.InventoryButton);
             Assert.False(p.Interface.InventoryPanel.IsShowing);
-            Assert.False(p.MoveController.Locked);
             Assert.Equal(MainHudMode.Simple, hud.CurrentMode);
+            Assert.True(hud.ActionButtons.gameObject.activeSelf);
             ClickSlot(p, 0);
             Assert.Null(p.Inventory.QuickSlots[0]);
-
-            Host.Click(hud.InventoryButton);
-            Host.Click(hud.InventoryButton);
-            Assert.False(p.Interface.InventoryPanel.IsShowing);
+            var start = p.transform.position;
+            p.MoveController.MoveInput = new Vector2(0, 1);
+            Host.Run(0.25f);
+            Assert.InRange(p.transform.position.z - start.z, 0.9f, 1.1f);
 
             Host.Click(hud.StatsPanelButton);
             Assert.True(p.Interface.StatsPanel.IsShowing);
@@ -366,6 +367,14 @@ namespace Tests
             Host.PressKey(KeyCode.I);
             Host.Frame();
             Assert.True(p.Interface.InventoryPanel.IsShowing);
+            Host.PressKey(KeyCode.I);
+            Host.Frame();
+            Assert.False(p.Interface.InventoryPanel.IsShowing);
+            start = p.transform.position;
+            Host.HoldKey(KeyCode.S);
+            Host.Run(0.5f);
+            Host.ReleaseKey(KeyCode.S);
+            Assert.InRange(start.z - p.transform.position.z, 1.9f, 2.1f);
             Assert.Empty(Host.Errors);
         }
 

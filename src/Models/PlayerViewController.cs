@@ -474,7 +474,7 @@ namespace Assets.Scripts.Models
         {
             if (Interface.InventoryPanel.IsShowing)
             {
-                Interface.InventoryPanel.Hide();
+                Interface.InventoryPanel.Close();
             }
             else
             {

@@ -140,7 +140,7 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode key) => Down.Contains(key);
         public static bool GetKeyUp(KeyCode key) => Up.Contains(key);
 
-        internal static void Hold(KeyCode key) { if (!Held.Contains(key)) NextDown.Add(key); NextUp.Remove(key); Pressed.Remove(key); }
+        internal static void Hold(KeyCode key) { if (!Held.Contains(key) || NextUp.Contains(key)) NextDown.Add(key); NextUp.Remove(key); Pressed.Remove(key); }
         internal static void Release(KeyCode key) { if (Held.Contains(key) || NextDown.Contains(key)) NextUp.Add(key); }
         internal static void Press(KeyCode key) { Hold(key); Pressed.Add(key); }
 
