@@ -160,9 +160,25 @@ namespace Tests
             Assert.Equal(0, button.FillSprite.fillAmount);
             Assert.False(p.Interface.InventoryPanel.IsShowing);
 
+            // Looking 45 degrees down at the raft, whose top is at 0.1, the box stands on it.
+            p.MoveController.LookInput = new Vector2(0, -1);
+            Host.Run(0.5f);
+            p.MoveController.LookInput = Vector2.zero;
             PressUse(p);
             Assert.Null(box.transform.parent);
             Assert.True(box.GetComponent<Collider>().enabled);
+            Assert.InRange(box.GetComponent<Collider>().bounds.min.y, 0.09f, 0.11f);
+
+            // Over the sea, with only water in reach, it is not stood on the water.
+            Host.Press(button.gameObject, true);
+            Host.Run(1.1f);
+            Host.Press(button.gameObject, false);
+            Host.Frame();
+            p.transform.position = new Vector3(1.5f, 1.1f, -1.2f);
+            p.transform.eulerAngles = new Vector3(0, 180, 0);
+            PressUse(p);
+            Assert.Null(box.transform.parent);
+            Assert.True(box.GetComponent<Collider>().bounds.min.y > 0.5f);
             Assert.Empty(Host.Errors);
         }
 

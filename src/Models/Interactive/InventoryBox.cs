@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Assets.Scripts.Controllers;
+using Assets.Scripts.Controllers.World;
 using UnityEngine;
 
 namespace Assets.Scripts.Models.Interactive
@@ -63,25 +64,28 @@ namespace Assets.Scripts.Models.Interactive
         }
 
         /// <summary>
-        /// Stands on what the crosshair points at within reach, or on what lies under the carry
-        /// point; with nothing under it either, it stays where it is carried.
+        /// Stands upright on what the crosshair points at within reach, or on what lies under the
+        /// carry point; water is no ground. With no ground, it stays where it is carried.
         /// </summary>
         public void Place()
         {
             var collider = GetComponent<Collider>();
-            var pivotHeight = transform.position.y - collider.bounds.min.y;
-            var position = transform.position;
             var ray = _carrier.PlayerCamera.ViewportPointToRay(new Vector3(0.5f, 0.5f, 0));
             RaycastHit hit;
-            if (_carrier.RaycastIgnorePlayer(ray, out hit, PLACE_DISTANCE)
-                || _carrier.RaycastIgnorePlayer(new Ray(position, Vector3.down), out hit, PLACE_DISTANCE))
-                position = hit.point + Vector3.up * pivotHeight;
+            var onGround = FindGround(ray, out hit) || FindGround(new Ray(transform.position, Vector3.down), out hit);
 
             transform.parent = _placedParent;
-            transform.position = position;
             transform.rotation = Quaternion.Euler(0, _carrier.CachedTransform.eulerAngles.y, 0);
             collider.enabled = true;
+            if (onGround)
+                transform.position = hit.point + Vector3.up * (transform.position.y - collider.bounds.min.y);
             _carrier = null;
+        }
+
+        private bool FindGround(Ray ray, out RaycastHit hit)
+        {
+            return _carrier.RaycastIgnorePlayer(ray, out hit, PLACE_DISTANCE)
+                && hit.collider.GetComponent<WaterVolumeController>() == null;
         }
     }
 }
