@@ -197,9 +197,12 @@ namespace Tests
             Select(p, 0, "building_hammer");
             var hammer = Assert.IsType<ConstructionItemController>(Current(p));
             Assert.True(hud.ConstructionPanel.activeSelf && side.gameObject.activeSelf);
+            // Repair mode has no template: Rotate does nothing.
+            Host.Click(hud.RotateButton);
 
             Host.Click(hud.ConstructionPanel.transform.Find("Foundation").gameObject);
             Assert.Equal(CurrentConstructionType.Foundation, hammer.GetCurrentConstructionType());
+
             Host.Click(hud.RotateButton);
             Host.Frame();
             var template = p.PlayerEquipmentController.RaftBuildingHammerHands.InstantiatedWeapon.transform;
@@ -215,6 +218,15 @@ namespace Tests
             Assert.Equal(4, constructions.GetSerializedConstructionObjects().Count);
             zone.position = zoneAt;
             Host.Run(3.1f);
+
+            // start_raft_3's free side holds start_raft_4: nothing is built there, nothing spent.
+            Stand(p, 0, 3, 90, 31);
+            Host.Frame();
+            Attack(p);
+            Assert.Equal(4, constructions.GetSerializedConstructionObjects().Count);
+            Assert.Equal(4, p.Inventory.GetAmountResourceByName("wood"));
+            Stand(p, 0, 0, -90, 31);
+            Host.Frame();
 
             Attack(p);
             Assert.Equal(0, p.Inventory.GetAmountResourceByName("wood"));

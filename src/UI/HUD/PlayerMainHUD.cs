@@ -137,9 +137,14 @@ namespace Assets.Scripts.UI.HUD
 			WorkbenchMarker.SetActive(enable);
 		}
 
+		/// <summary>
+		/// Only a chosen construction type has a template to rotate; Repair mode has none.
+		/// </summary>
 		private void RotateButtonClicked(GameObject go)
 		{
-			_player.PlayerEquipmentController.RotateClicked();
+			var constructionController = (ConstructionItemController)_player.PlayerEquipmentController.GetCurrentItemController();
+			if (constructionController.GetCurrentConstructionItem() != null)
+				_player.PlayerEquipmentController.RotateClicked();
 		}
 
 		private void ConstructionTypeButtonClicked(GameObject go)
