@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Assets.Scripts.Controllers;
@@ -194,48 +195,47 @@ namespace Tests
         }
 
         [Fact]
-        public void HelicopterStartsFarAwaySpotsThePlayerAndFiresRockets()
+        public void HelicopterFliesItsPathSpotsThePlayerOnTheRaftFiresAndLeaves()
         {
-            var gm = Start();
-            Island();
-            var player = gm.LevelManager.Player;
+            var player = Start().LevelManager.Player;
             var heli = Spawn<HelicopterAi>("Helicopter", Vector3.zero);
             heli.Player = player;
             heli.StartFlying();
-            Assert.Equal(new Vector3(0, 60, 600), heli.transform.position);
-            Host.Run(0.5f);
-            var controller = heli.GetComponent<HelicopterController>();
+            Assert.Equal(new Vector3(0, 60, -600), heli.transform.position);
             var target = heli.GetComponent<UnityStandardAssets.Utility.WaypointProgressTracker>().target;
-            var distance = (target.position - heli.transform.position).magnitude;
-            Host.Run(10);
-            Assert.True((target.position - heli.transform.position).magnitude < distance - 50);
-            Assert.True(controller.ForwardSpeed > 10);
+            Assert.Equal(new Vector3(0, 30, 150), target.position);
 
-            // Near the player, heading for it.
-            heli.transform.position = new Vector3(1.5f, 40, -120);
-            heli.SetTarget(player.transform);
-            heli.SuccesAttackChance = 100;
+            // It passes over the raft to its first waypoint, then back to its second, and fires on
+            // one of its passes once it has seen the player for agrTime.
             var hp = Hp(player);
-            for (int i = 0; i < 250 && !heli.TargetDetected; i++)
+            float detected = 0, ready = 0, blast = 0;
+            var waypoints = new List<Vector3>();
+            GameObject explosion = null;
+            for (int i = 0; i < 50 * 150 && (explosion == null || waypoints.Count < 2); i++)
+            {
+                var aim = target.position;
                 Host.Frame();
-            Host.Run(2.5f);
-            Assert.True(heli.TargetDetected && !heli.ReadyToAttack);
-            Host.Run(1);
-            Assert.True(heli.ReadyToAttack);
-            Host.Run(5);
-            Assert.NotNull(GameObject.Find("rocket_blast"));
-            Assert.Null(GameObject.Find("Explosion(Clone)"));
-            Host.Run(1.5f);
-            var explosion = GameObject.Find("Explosion(Clone)");
-            Assert.Equal(0.6f, explosion.transform.position.y, 3);
-            Assert.InRange(hp - Hp(player), 0.5f, 3.01f);
+                if (target.position != aim) waypoints.Add(aim);
+                if (heli.TargetDetected && detected == 0) detected = Time.time;
+                if (!heli.TargetDetected) detected = 0;
+                if (heli.ReadyToAttack && ready == 0) ready = Time.time - detected;
+                if (blast == 0 && GameObject.Find("rocket_blast") != null) blast = Time.time;
+                if (explosion == null && (explosion = GameObject.Find("Explosion(Clone)")) != null)
+                {
+                    Assert.InRange(Time.time - blast, 1.49f, 1.52f);
+                    Assert.Equal(0.5f, explosion.transform.position.y, 3);
+                    Assert.InRange(hp - Hp(player), 0.01f, 3.01f);
+                }
+            }
+            Assert.Equal(new[] { new Vector3(0, 30, 150), new Vector3(0, 60, -600) }, waypoints);
+            Assert.InRange(ready, 2.99f, 3.03f);
+            Assert.NotNull(explosion);
 
             heli.StopFlying();
-            Host.Frame();
-            Assert.True(heli.gameObject.activeSelf);
-            heli.transform.position = player.transform.position + new Vector3(0, 100, 400);
-            Host.Frame();
+            for (int i = 0; i < 50 * 60 && heli.gameObject.activeSelf; i++)
+                Host.Frame();
             Assert.False(heli.gameObject.activeSelf);
+            Assert.True((heli.transform.position - player.transform.position).magnitude >= 400);
             Assert.Empty(Host.Errors);
         }
 
@@ -373,7 +373,7 @@ namespace Tests
         // Paths North and South of the prefab; the helicopter starts at the farthest waypoint of the
         // path nearest the player, 300 higher when that is under 500 units away.
         [Theory]
-        [InlineData(1.5f, -250, 0, 60, -900)]
+        [InlineData(1.5f, -250, 0, 330, 150)]
         [InlineData(1.5f, 450, -200, 360, 300)]
         public void HelicopterStartsAtTheFarthestWaypointOfTheNearestPath(float x, float z, float sx, float sy, float sz)
         {
@@ -383,9 +383,14 @@ namespace Tests
             heli.Player = player;
             heli.StartFlying();
             Assert.Equal(new Vector3(sx, sy, sz), heli.transform.position);
-            Host.Frame();
-            var target = heli.GetComponent<UnityStandardAssets.Utility.WaypointProgressTracker>().target.position;
-            Assert.Equal(sz > 0 ? 300 : -300, target.z);
+            var target = heli.GetComponent<UnityStandardAssets.Utility.WaypointProgressTracker>().target;
+            var first = new Vector3(sx, sy - 300, sz);
+            Assert.Equal(first, target.position);
+
+            // Started above its first waypoint, it comes down to it and moves on.
+            for (int i = 0; i < 50 * 60 && target.position == first; i++)
+                Host.Frame();
+            Assert.NotEqual(first, target.position);
         }
     }
 }

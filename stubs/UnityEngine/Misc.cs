@@ -106,7 +106,8 @@ namespace UnityEngine
     public class Terrain : Behaviour
     {
         public static Terrain activeTerrain => Array.Find(FindObjectsOfType<Terrain>(), t => t.enabled);
-        public float SampleHeight(Vector3 worldPosition) => transform.position.y;
+        /// <summary>As Unity's, the height relative to the terrain's own position: 0 everywhere on a flat terrain.</summary>
+        public float SampleHeight(Vector3 worldPosition) => 0f;
     }
 
     /// <summary>A blank clip: it has no length.</summary>

@@ -16,7 +16,7 @@ namespace Assets.Scripts.Controllers.Characters
         public float Acceleration = 0.5f;
         public float RollEffect = 5;
         public float PitchEffect = 2;
-        public float YawEffect = 1;
+        public float YawEffect = 2;
         /// <summary>
         /// Part of the throttle speed kept while a target is detected: it slows down over its target.
         /// </summary>
@@ -46,7 +46,8 @@ namespace Assets.Scripts.Controllers.Characters
             transform.rotation = Quaternion.Euler(PitchAngle * Mathf.Rad2Deg, _heading * Mathf.Rad2Deg,
                 -RollAngle * Mathf.Rad2Deg);
             transform.position += transform.forward * (ForwardSpeed * dt);
-            Altitude = transform.position.y - Terrain.activeTerrain.SampleHeight(transform.position);
+            var terrain = Terrain.activeTerrain;
+            Altitude = transform.position.y - terrain.SampleHeight(transform.position) - terrain.transform.position.y;
         }
     }
 }
