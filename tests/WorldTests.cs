@@ -201,9 +201,9 @@ namespace Tests
             var heli = Spawn<HelicopterAi>("Helicopter", Vector3.zero);
             heli.Player = player;
             heli.StartFlying();
-            Assert.Equal(new Vector3(0, 60, -600), heli.transform.position);
+            Assert.Equal(new Vector3(0, 40, -600), heli.transform.position);
             var target = heli.GetComponent<UnityStandardAssets.Utility.WaypointProgressTracker>().target;
-            Assert.Equal(new Vector3(0, 30, 150), target.position);
+            Assert.Equal(new Vector3(0, 20, 150), target.position);
 
             // It passes over the raft to its first waypoint, then back to its second, and fires on
             // one of its passes once it has seen the player for agrTime.
@@ -227,7 +227,7 @@ namespace Tests
                     Assert.InRange(hp - Hp(player), 0.01f, 3.01f);
                 }
             }
-            Assert.Equal(new[] { new Vector3(0, 30, 150), new Vector3(0, 60, -600) }, waypoints);
+            Assert.Equal(new[] { new Vector3(0, 20, 150), new Vector3(0, 40, -600) }, waypoints);
             Assert.InRange(ready, 2.99f, 3.03f);
             Assert.NotNull(explosion);
 
@@ -373,7 +373,7 @@ namespace Tests
         // Paths North and South of the prefab; the helicopter starts at the farthest waypoint of the
         // path nearest the player, 300 higher when that is under 500 units away.
         [Theory]
-        [InlineData(1.5f, -250, 0, 330, 150)]
+        [InlineData(1.5f, -250, 0, 320, 150)]
         [InlineData(1.5f, 450, -200, 360, 300)]
         public void HelicopterStartsAtTheFarthestWaypointOfTheNearestPath(float x, float z, float sx, float sy, float sz)
         {
