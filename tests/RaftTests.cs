@@ -242,6 +242,11 @@ namespace Tests
             Assert.False(wall0.gameObject.activeSelf);
             Assert.True(Placer<ConstructionPartPlacer>(foundation, "Wall1").gameObject.activeSelf);
             Assert.True(Placer<ConstructionPartPlacer>(wall, "Ceiling").gameObject.activeSelf);
+            // A destroyed shelf frees its slot for another.
+            shelf.Hit(ItemBasePool.GetItem("crowbar"), 1);
+            Host.Frame();
+            Assert.True(shelf == null);
+            Assert.True(Placer<ConstructionCustomPartPlacer>(wall, "Shelf").Collider.enabled);
 
             wall.Hit(ItemBasePool.GetItem("hatchet"), 1);
             Assert.Equal(70f, wall.GetHp());

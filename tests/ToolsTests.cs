@@ -253,9 +253,16 @@ namespace Tests
         {
             var gm = Example.LevelScene.Load();
             var p = Player(gm);
-            Stand(p, 1.5f, 1.5f, 0, 0);
+            Stand(p, -1, 0, -90, 0);
             var holder = Select(p, 0, "wood_box", 2);
             Assert.IsType<GroundplacedItemController>(Current(p));
+            // Over the sea the template has no ground: nothing is placed.
+            Attack(p);
+            Assert.Empty(gm.LevelManager.GroundPlacedItemsController.PlacedObjects);
+            Assert.Equal(2, holder.Amount);
+
+            Stand(p, 1.5f, 1.5f, 0, 0);
+            Host.Frame();
             var template = p.CarryObjectPoint.GetComponentInChildren<GroundPlacementItemController>().transform;
             Near(new Vector3(1.5f, 0.1f, 3f), template.position);
 

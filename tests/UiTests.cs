@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.CraftResources;
+using Assets.Scripts.Controllers.World;
 using Assets.Scripts.Controllers.World.Base;
 using Assets.Scripts.Models.FactoryManager;
 using Assets.Scripts.Models.Interactive;
@@ -50,6 +51,8 @@ namespace Tests
             DragDrop(s[1], s[0]);
             Assert.Equal((8, "8"), (inv.Slots[0].Amount, s[0].ItemAmountLabel.text));
             Assert.Equal((null, false), (inv.Slots[1], s[1].ItemIcon.enabled));
+            Host.Frame();
+            Assert.Null(s[1].GetComponentInChildren<InventoryDraggableItem>());
 
             Host.Click(s[2].gameObject);
             var info = panel.SelectedItemInfoWidget;
@@ -359,6 +362,13 @@ namespace Tests
             Assert.Null(craft.CurrentCraft);
             Assert.Equal(1, inv.GetAmountResourceByName("well"));
             Assert.Equal(1, PlayerPrefs.GetInt("achievement_Watermage"));
+
+            // Finished into a full inventory: what does not fit lies in front of the player.
+            for (int i = 0; i < 20; i++) inv.QuickSlots[i % 5] = inv.Slots[i % 15] = Holder("hatchet", 1);
+            craft.ResumeOldCraft("wood_plank", 2, DateTime.Now.AddSeconds(-100), 1f);
+            Host.Frame();
+            var planks = Assert.Single(UnityEngine.Object.FindObjectsOfType<WorldItem>(), w => w.ItemType == "wood_plank");
+            Assert.Equal(2, planks.ItemHolder.Amount);
             Assert.Empty(Host.Errors);
         }
     }

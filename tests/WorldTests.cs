@@ -182,6 +182,10 @@ namespace Tests
             Host.Run(1);
             Assert.InRange(hp - Hp(player), 19, 21);
             Assert.NotNull(GameObject.Find("predator_attack"));
+            // Turned away while attacking, it turns back to the player.
+            predator.transform.rotation = Quaternion.LookRotation(predator.transform.position - player.transform.position);
+            Host.Frame();
+            Assert.True(Vector3.Dot(predator.transform.forward, (player.transform.position - predator.transform.position).normalized) > 0.99f);
 
             player.transform.position = new Vector3(-40, 1.1f, 1.5f);
             Host.Run(2);
@@ -355,6 +359,13 @@ namespace Tests
             near.CurrentWorry = 2;
             Host.Frame();
             Assert.IsType<PredatorAttackState>(near.Behaviour.CurrentState);
+            // Killed as its bite comes due: it dies and does not bite.
+            var hp = Hp(player);
+            near.DamageTimer = 0.001f;
+            near.Health = 0;
+            Host.Frame();
+            Assert.IsType<BasicLifeFormBehavior.BaseDeadState>(near.Behaviour.CurrentState);
+            Assert.Equal(hp, Hp(player));
 
             // Running with worry under the reaction level: back to the habitat.
             var runner = Spawn<PredatorAnimal>("Predator", new Vector3(15, 0.1f, 1.5f));
@@ -367,6 +378,17 @@ namespace Tests
             Host.Frame();
             Assert.IsType<PredatorGoBackState>(runner.Behaviour.CurrentState);
             Assert.Equal(new Vector3(15, 0.1f, 1.5f), runner.NavigationAgent.CurrentPath[0]);
+
+            // Killed while running, in the frame the player comes within reach: it stays dead.
+            var chaser = Spawn<PredatorAnimal>("Predator", new Vector3(15, 0.1f, 1.5f));
+            chaser.Init(gm);
+            chaser.CurrentWorry = 2;
+            Host.Frame();
+            Assert.IsType<PredatorRunState>(chaser.Behaviour.CurrentState);
+            player.transform.position = chaser.transform.position + new Vector3(-2, 1, 0);
+            chaser.Health = 0;
+            Host.Frame();
+            Assert.IsType<BasicLifeFormBehavior.BaseDeadState>(chaser.Behaviour.CurrentState);
             Assert.Empty(Host.Errors);
         }
 

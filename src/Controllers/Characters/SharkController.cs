@@ -46,10 +46,10 @@ namespace Assets.Scripts.Controllers.Characters
                 _cachedTransform.position += direction * (_swimSpeed * Time.deltaTime);
                 _cachedTransform.LookAt(_targetPoint);
             }
-            else if (!underWaterMode)
+            else if (!underWaterMode || _player.IsDead)
             {
-                // Once it reaches a wander point with the player out of the water, the shark picks
-                // a new random point.
+                // Once it reaches a wander point with the player out of the water or dead, the
+                // shark picks a new random point.
                 FindTarget();
             }
             else

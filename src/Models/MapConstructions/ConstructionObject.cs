@@ -178,6 +178,7 @@ namespace Assets.Scripts.Models.MapConstructions
                     if (placer.Value == child)
                     {
                         placer.Key.gameObject.SetActive(true);
+                        placer.Key.Collider.enabled = true;
                     }
                 }
             }

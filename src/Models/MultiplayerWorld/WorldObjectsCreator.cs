@@ -33,7 +33,6 @@ namespace Assets.Scripts.Models.MultiplayerWorld
             GameObject newItem = null;
             WorldItem worldItem = null;
 
-            // The rotation argument is never applied; only the position is set.
             newItem = GameResourcesManager.InstantiateFromReference(itemHolder.Item.DefaultSpawnPrefab);
             worldItem = newItem.GetComponent<WorldItem>();
             worldItem.Init(_gameManager, itemHolder);
@@ -44,6 +43,7 @@ namespace Assets.Scripts.Models.MultiplayerWorld
             }
 
             newItem.transform.position = position;
+            newItem.transform.eulerAngles = rotation;
 
             // When itemId is -1 the pool assigns the next FreeId, otherwise the id from the sender
             // is kept.

@@ -113,8 +113,8 @@ namespace Assets.Scripts.Models.PlayerItems
         }
 
         /// <summary>
-        /// Underwater, an item not usable underwater, or an empty slot, clears the hands. A null
-        /// holder, or a holder with no item, still falls through to the null check below.
+        /// Underwater, an item not usable underwater, or an empty slot, clears the hands. On land a
+        /// null holder clears them too.
         /// </summary>
         public void OnQuickSlotClicked(ItemHolder itemHolder)
         {
@@ -132,6 +132,7 @@ namespace Assets.Scripts.Models.PlayerItems
                 else
                 {
                     SetCurrentItemController(_emptyItemController);
+                    return;
                 }
             }
             

@@ -38,7 +38,7 @@ namespace Assets.Scripts.Network.Models {
             settings = settings.Replace("\\", string.Empty);
             Settings = new JSONObject(settings);
             SaveData = MyJsonHelper.GetStringField(objectFromInput, "SaveData", string.Empty);
-            string money = MyJsonHelper.GetStringField(objectFromInput, "Money", string.Empty);
+            string money = MyJsonHelper.GetStringField(objectFromInput, "Money", "0");
             int oldCaps = GetOldCaps();
             if (oldCaps != 0)
             {

@@ -114,9 +114,12 @@ namespace Assets.Scripts.UI.Craft
 
         void OnCraftFinished()
         {
-            // The count of items that did not fit is not used, so overflow from a full inventory
-            // is lost.
+            // Items that do not fit into a full inventory are dropped in front of the player.
             int itemsLeft = _player.Inventory.AddItemsPack(this.CurrentCraft.Item, this.CurrentCraft.ItemAmount);
+            if (itemsLeft > 0)
+            {
+                _player.CreateWorldObject(ItemHolderFactory.GetItem(this.CurrentCraft.Item.Names[0], itemsLeft));
+            }
             if (this.CurrentCraft.Item.Names.Contains("Wood Plank"))
             {
                 this._gameManager.DataManager.SocialManager.AchievementsController.Increment(AchievementType.Workman, this.CurrentCraft.ItemAmount);

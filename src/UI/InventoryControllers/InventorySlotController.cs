@@ -218,14 +218,13 @@ namespace Assets.Scripts.UI.InventoryControllers
 		// Item dragging ended.
 		private void OnDragEnd()
 		{
+			// The drag object is destroyed even when the drop has already emptied this slot.
+			Destroy(DragObject);
+
 			if (ItemHolder == null)
 			{
 				return;
 			}
-
-			// The drag object is destroyed before the view is restored; if the drop already
-			// emptied this slot the early return skips both.
-			Destroy(DragObject);
 
 			// Restore data.
 			UpdateView();

@@ -99,9 +99,7 @@ namespace Assets.Scripts.UI.InventoryControllers
 				SecondInventorySlots = new List<InventorySlotController>();
 			}
 
-			// The count is SecondInventorySlotsCount, not slotsAmount; the output inventory needs
-			// at least this many slots.
-			for (int i = 0; i < SecondInventorySlotsCount; i++)
+			for (int i = 0; i < slotsAmount; i++)
 			{
 				var slot = GameResourcesManager.AddChildFromReference(SecondInventorySlotsGrid.gameObject, "InventorySlot");
 				slot.name = "Slot_" + i;

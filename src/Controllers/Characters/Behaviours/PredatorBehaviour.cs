@@ -77,7 +77,10 @@ namespace Assets.Scripts.Controllers.Characters.Behaviours
                     return;
 
                 if (StateParams.Health <= 0f)
+                {
                     GoTo<BaseDeadState>();
+                    return;
+                }
 
                 // Only TrackPlayer zones refresh distance and worry here. Otherwise
                 // SqrDistanceToPlayer keeps its last value.
@@ -124,7 +127,10 @@ namespace Assets.Scripts.Controllers.Characters.Behaviours
                     return;
 
                 if (StateParams.Health <= 0f)
+                {
                     GoTo<BaseDeadState>();
+                    return;
+                }
 
                 if (_behavior.ZoneState == NavZoneApiState.TrackPlayer)
                 {
@@ -158,7 +164,10 @@ namespace Assets.Scripts.Controllers.Characters.Behaviours
             public override void Update()
             {
                 if (StateParams.Health <= 0f)
+                {
                     GoTo<BaseDeadState>();
+                    return;
+                }
 
                 StateParams.UpdateSqrDistanceToPlayer();
                 _behavior.CalculateFear();
@@ -188,7 +197,10 @@ namespace Assets.Scripts.Controllers.Characters.Behaviours
             public override void Update()
             {
                 if (StateParams.Health <= 0f)
+                {
                     GoTo<BaseDeadState>();
+                    return;
+                }
 
                 StateParams.UpdateSqrDistanceToPlayer();
                 _behavior.CalculateFear();
@@ -218,7 +230,10 @@ namespace Assets.Scripts.Controllers.Characters.Behaviours
             public override void Update()
             {
                 if (StateParams.Health <= 0f)
+                {
                     GoTo<BaseDeadState>();
+                    return;
+                }
 
                 StateParams.UpdateSqrDistanceToPlayer();
                 _behavior.CalculateFear();
@@ -263,7 +278,7 @@ namespace Assets.Scripts.Controllers.Characters.Behaviours
         {
             var dt = Time.deltaTime;
             var lookDirection = (StateParams.Player.CachedTransform.position - StateParams.CachedTransform.position).normalized;
-            StateParams.CachedTransform.localRotation.SetLookRotation(lookDirection);
+            StateParams.CachedTransform.localRotation = Quaternion.LookRotation(lookDirection);
             // Gravity is applied by hand while airborne, since the predator is otherwise standing
             // still in this state.
             if (!StateParams.CharController.isGrounded)

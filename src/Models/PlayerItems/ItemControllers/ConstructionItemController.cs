@@ -139,8 +139,8 @@ namespace Assets.Scripts.Models.PlayerItems.ItemControllers {
         /// </summary>
         private void RotateConstructionItem() {
             _constructionAngle += 90;
-            // Assumes a template exists. In repair mode InstantiatedWeapon may be destroyed or
-            // null.
+            // Assumes a template exists: the HUD forwards Rotate only when a construction item is
+            // chosen, since in repair mode InstantiatedWeapon may be destroyed or null.
             UpdateConstructionRotation(HandsController.InstantiatedWeapon.transform);
         }
 

@@ -6,9 +6,5 @@ namespace Assets.Scripts.Models.PlayerItems.ItemControllers
     /// </summary>
     public class FarmingPlacementController : GroundPlacementItemController
     {
-        public bool IsReady
-        {
-            get { return OnGround; }
-        }
     }
 }

@@ -6,7 +6,7 @@ namespace Assets.Scripts.Models.PlayerItems.ItemControllers
     /// <summary>
     /// Sits on a placement template held at the player's carry point. Each frame the template drops
     /// onto the first surface below the carry point, or hangs at the carry point when there is
-    /// none within reach or only water.
+    /// none within reach or only water. It is ready for placing only while it stands on a surface.
     /// </summary>
     public class GroundPlacementItemController : MonoBehaviour
     {
@@ -14,7 +14,7 @@ namespace Assets.Scripts.Models.PlayerItems.ItemControllers
 
         protected PlayerViewController Player;
 
-        protected bool OnGround { get; private set; }
+        public bool IsReady { get; private set; }
 
         public void Init(PlayerViewController player)
         {
@@ -31,9 +31,9 @@ namespace Assets.Scripts.Models.PlayerItems.ItemControllers
             Vector3 carryPosition = Player.CarryObjectPoint.transform.position;
             RaycastHit hit;
             Ray groundRay = new Ray(carryPosition, Vector3.down);
-            OnGround = Player.RaycastIgnorePlayer(groundRay, out hit, GROUND_SEARCH_DISTANCE)
+            IsReady = Player.RaycastIgnorePlayer(groundRay, out hit, GROUND_SEARCH_DISTANCE)
                 && hit.collider.GetComponent<WaterVolumeController>() == null;
-            transform.position = OnGround ? hit.point : carryPosition;
+            transform.position = IsReady ? hit.point : carryPosition;
         }
     }
 }

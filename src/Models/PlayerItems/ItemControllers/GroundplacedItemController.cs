@@ -31,7 +31,7 @@ namespace Assets.Scripts.Models.PlayerItems.ItemControllers {
             ItemGroundPlaced item = SelectedItem.Item as ItemGroundPlaced;
             // If the template was skipped because the item is a farming item, InstantiatedWeapon
             // is null while the prefab name is still set.
-            if (!string.IsNullOrEmpty(item.TemplatePrefab)) {
+            if (!string.IsNullOrEmpty(item.TemplatePrefab) && HandsController.InstantiatedWeapon.GetComponent<GroundPlacementItemController>().IsReady) {
                 CreateBaseGroundObject(item, HandsController.InstantiatedWeapon);
             }
         }

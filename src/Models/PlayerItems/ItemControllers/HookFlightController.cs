@@ -26,9 +26,8 @@ namespace Assets.Scripts.Models.PlayerItems.ItemControllers {
             }
             if (HookState == HookState.EndPoint || HookState == HookState.GoBackward) {
                 var swimmingItem = other.GetComponent<SwimmingItemController>();
-                if (swimmingItem != null) {
-                    // Locked items are kept in the list until ClearItems. The same item could be
-                    // added twice if it re-enters the trigger.
+                if (swimmingItem != null && !HookedItems.Contains(swimmingItem)) {
+                    // Locked items are kept in the list until ClearItems, each once.
                     swimmingItem.IsLocked = true;
                     HookedItems.Add(swimmingItem);
                 }

@@ -105,10 +105,10 @@ namespace Assets.Scripts.Models.PlayerItems.ItemControllers
                 _currentHookPos.y = _vertPos;
                 _raftHands.Weapon.transform.position = _currentHookPos;
                 Vector3 weaponPlacerPos = _raftHands.WeaponPlacer.transform.position;
-                float distance = (_currentHookPos - weaponPlacerPos).sqrMagnitude;
+                float distance = (_currentHookPos - weaponPlacerPos).magnitude;
                 _rope.SetPosition( 0, weaponPlacerPos );
                 _rope.SetPosition( 1, _raftHands.WeaponEndPoint.transform.position );
-                // The texture repeats with the squared distance times 2, not the plain distance.
+                // The texture repeats twice per unit of rope.
                 _rope.material.SetTextureScale( "_MainTex", new Vector2( distance * 2, 1 ) );
 
                 // The flight component decides when the hook has stopped; this controller only
