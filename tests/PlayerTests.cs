@@ -409,19 +409,19 @@ namespace Tests
             var model = p.GetModel();
             model.Skills.Remove("Farming");
 
-            var q = Start();
-            q.RestoreDataFromSaveModel(model);
-            Assert.Equal(new Vector3(2, 1.1f, 2.5f), q.transform.position);
-            Assert.Equal(45, q.transform.eulerAngles.y, 3);
-            Assert.Equal(1234, q.PlayerStatsManager.Hunger.CurrentValue);
-            Assert.Equal(55, q.PlayerStatsManager.Health.CurrentValue);
-            Assert.Equal(42, q.PlayerStatsManager.Luck.CurrentValue);
-            Assert.Equal(10, q.PlayerStatsManager.Farming.CurrentValue);
-            Assert.Equal(7, q.Inventory.GetAmountResourceByName("wood"));
-            Assert.Equal("hatchet", q.Inventory.QuickSlots[2].Item.Names[0]);
+            var restored = Start();
+            restored.RestoreDataFromSaveModel(model);
+            Assert.Equal(new Vector3(2, 1.1f, 2.5f), restored.transform.position);
+            Assert.Equal(45, restored.transform.eulerAngles.y, 3);
+            Assert.Equal(1234, restored.PlayerStatsManager.Hunger.CurrentValue);
+            Assert.Equal(55, restored.PlayerStatsManager.Health.CurrentValue);
+            Assert.Equal(42, restored.PlayerStatsManager.Luck.CurrentValue);
+            Assert.Equal(10, restored.PlayerStatsManager.Farming.CurrentValue);
+            Assert.Equal(7, restored.Inventory.GetAmountResourceByName("wood"));
+            Assert.Equal("hatchet", restored.Inventory.QuickSlots[2].Item.Names[0]);
             Host.Frame();
-            Assert.Equal("hatchet", q.Interface.QuickslotsPanel.QuickSlots[2].ItemHolder.Item.Names[0]);
-            Assert.Equal(2, q.Inventory.EquipmentSlots[1].Amount);
+            Assert.Equal("hatchet", restored.Interface.QuickslotsPanel.QuickSlots[2].ItemHolder.Item.Names[0]);
+            Assert.Equal(2, restored.Inventory.EquipmentSlots[1].Amount);
             Assert.Empty(Host.Errors);
         }
 
@@ -470,7 +470,7 @@ namespace Tests
             Assert.Equal(1, s.Agility.GetProgressToMax());
         }
 
-        // Tools, tin cans and ground-placed items are selected in the jobs' own tests; an item with
+        // Tools, tin cans and ground-placed items are selected in ToolsTests; an item with
         // no controller leaves the hands as they are.
         [Fact]
         public void EquipmentSelectsControllerByItem()

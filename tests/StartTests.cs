@@ -82,7 +82,7 @@ namespace Tests
             var pistol = Get<ItemFirearm>("pistol");
             Assert.Equal(WeaponCategory.Pistol, pistol.Category);
             Assert.Equal(WeaponCategory.Rifle, Get<ItemFirearm>("rifle").Category);
-            Assert.Equal(("pistol_ammo", 8, 25), (pistol.Ammo, pistol.MaxAmmo, (int)pistol.DamagePoints));
+            Assert.Equal(("pistol_ammo", 8, 25), (pistol.Ammo, pistol.MaxAmmo, pistol.DamagePoints));
             Assert.Equal(50, Get<ItemAmmo>("pistol_ammo").MaxInSlot);
             var foundation = Get<ItemConstruction>("wood_foundation");
             Assert.Equal(4, foundation.Recipe["wood"]);

@@ -47,7 +47,7 @@ namespace Tests
         static float Hp(GameManager gm, int piece) => gm.LevelManager.ConstructionManager.GetSerializedConstructionObjects()[piece].Hp;
 
         /// <summary>
-        /// The missing caller, inside the equipment: adds the controller beside the equipment's own,
+        /// Selects the item as the equipment would: adds the controller beside the equipment's own,
         /// initializes its rig and makes it current (SetCurrentItemController is private).
         /// </summary>
         static T Equip<T>(PlayerViewController p, BaseHandsController hands, ItemHolder item) where T : BaseItemController

@@ -19,7 +19,7 @@ namespace Tests
     {
         static ItemHolder Holder(string name, int amount) => ItemHolderFactory.GetItem(name, amount);
 
-        // A panel no first-commit code creates, made from its prefab under the UI root as its caller would.
+        // A panel the level scene does not hold, made from its prefab under the UI root as its caller would.
         static T Panel<T>(string prefab) where T : Component =>
             NGUITools.AddChild(UIRoot.list[0].gameObject, Resources.Load<GameObject>("Prefabs/UI/" + prefab)).GetComponent<T>();
 
@@ -264,7 +264,7 @@ namespace Tests
             Assert.Empty(Host.Errors);
         }
 
-        // Rules the jobs rest on.
+        // Inventory and craft rules.
 
         [Fact]
         public void DropMergesSameStackablesAndSwapsOthersInsideAndAcrossInventories()

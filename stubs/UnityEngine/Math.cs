@@ -110,7 +110,6 @@ namespace UnityEngine
             return FromAxes(r, u, f);
         }
 
-        public void SetLookRotation(Vector3 view) => this = LookRotation(view);
 
         static Quaternion FromAxes(Vector3 r, Vector3 u, Vector3 f)
         {

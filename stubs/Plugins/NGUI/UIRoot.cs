@@ -19,7 +19,7 @@ public class UIRoot : MonoBehaviour
         get
         {
             int height = Mathf.Max(2, Screen.height);
-            return (float)Mathf.Clamp(height, MinimumHeight, MaximumHeight) / height;
+            return Mathf.Clamp(height, MinimumHeight, MaximumHeight) / height;
         }
     }
 
