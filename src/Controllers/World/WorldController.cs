@@ -1,7 +1,7 @@
 namespace Assets.Scripts.Controllers.World
 {
     /// <summary>
-    /// World-wide state of the level: for now its clock.
+    /// World-wide state of the level: its clock.
     /// </summary>
     public class WorldController
     {

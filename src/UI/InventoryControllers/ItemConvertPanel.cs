@@ -12,10 +12,10 @@ namespace Assets.Scripts.UI.InventoryControllers
 		// Maximal amount of slots should be added up.
 		public int SecondInventorySlotsCount;
 
-		// List of input inventory slots.
+		// List of output inventory slots.
 		public List<InventorySlotController> SecondInventorySlots;
 
-		// Input inventory grid.
+		// Output inventory grid.
 		public UIGrid SecondInventorySlotsGrid;
 
 		// Output pool of items.

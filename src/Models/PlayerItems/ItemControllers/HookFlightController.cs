@@ -27,7 +27,7 @@ namespace Assets.Scripts.Models.PlayerItems.ItemControllers {
             if (HookState == HookState.EndPoint || HookState == HookState.GoBackward) {
                 var swimmingItem = other.GetComponent<SwimmingItemController>();
                 if (swimmingItem != null && !HookedItems.Contains(swimmingItem)) {
-                    // Locked items are kept in the list until ClearItems, each once.
+                    // Locked items are kept in the list, each once, until it is cleared.
                     swimmingItem.IsLocked = true;
                     HookedItems.Add(swimmingItem);
                 }

@@ -27,8 +27,7 @@ namespace Assets.Scripts.Models.PlayerItems.ItemControllers
         {
             _selectedItemHolder = itemHolder;
 
-            // "tincan" is also contained in the other two names, so the later checks override this
-            // one when they match.
+            // Each kind of can shows its own glass: empty, sea water or clean water.
             if (itemHolder.Item.Names.Contains("tincan"))
             {
                 _raftHands.GlassCleanWater.SetActive(false);
@@ -55,8 +54,7 @@ namespace Assets.Scripts.Models.PlayerItems.ItemControllers
         {
             base.AttackClicked();
 
-            // The clean-water check must come first, because "tincan_water" would also match the
-            // "tincan" branch below.
+            // A can of clean water is drunk; an empty can scoops sea water.
             if (_selectedItemHolder.Item.Names.Contains("tincan_water"))
             {
                 Player.PlayerEquipmentController.ForcedUseConsumable(_selectedItemHolder);
