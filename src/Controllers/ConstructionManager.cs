@@ -35,10 +35,10 @@ namespace Assets.Scripts.Controllers
         void CreateConstructionsRoot()
         {
             _constructionsRoot = new GameObject("ConstructionsRoot");
-            var transform = _constructionsRoot.transform;
-            transform.position = Vector3.zero;
-            transform.localRotation = Quaternion.identity;
-            transform.localScale = Vector3.one;
+            var rootTransform = _constructionsRoot.transform;
+            rootTransform.position = Vector3.zero;
+            rootTransform.localRotation = Quaternion.identity;
+            rootTransform.localScale = Vector3.one;
         }
 
         /// <summary>

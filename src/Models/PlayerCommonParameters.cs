@@ -26,17 +26,17 @@ namespace Assets.Scripts.Models
         /// </summary>
         public void Initialize(GameManager gameManager)
         {
-            string blueprintsString = gameManager.ReferencesManager.References["PlayerInitialData"];
-            JSONObject blueprints = new JSONObject(blueprintsString, -2, false, false);
-            DefaultBlueprints = MyJsonHelper.GetListStringField(blueprints, "default_learned_blueprints");
+            string initialDataText = gameManager.ReferencesManager.References["PlayerInitialData"];
+            JSONObject initialData = new JSONObject(initialDataText, -2, false, false);
+            DefaultBlueprints = MyJsonHelper.GetListStringField(initialData, "default_learned_blueprints");
 
-            JSONObject m_data = blueprints["common_parameters"];
+            JSONObject commonParameters = initialData["common_parameters"];
 
-            EnergyRecoverySpeed = m_data["energy_recovery_speed"].n;
-            EnergyRecoverySpeedOnBed = m_data["energy_recovery_speed_on_bed"].n;
-            StartGameCycleTime = m_data["start_game_cycle_time"].n;
-            StartGameDay = MyJsonHelper.GetIntField(m_data, "StartGameDay", 118);
-            CommonGameCycleTime = m_data["common_game_cycle_time"].n;
+            EnergyRecoverySpeed = commonParameters["energy_recovery_speed"].n;
+            EnergyRecoverySpeedOnBed = commonParameters["energy_recovery_speed_on_bed"].n;
+            StartGameCycleTime = commonParameters["start_game_cycle_time"].n;
+            StartGameDay = MyJsonHelper.GetIntField(commonParameters, "StartGameDay", 118);
+            CommonGameCycleTime = commonParameters["common_game_cycle_time"].n;
         }
 
     }

@@ -26,12 +26,12 @@ namespace Assets.Scripts.Models
                 return;
             }
 
-            Ray ray1 = new Ray(_pvc.PlayerCamera.transform.position, Vector3.down);
+            Ray ray = new Ray(_pvc.PlayerCamera.transform.position, Vector3.down);
             Debug.DrawRay(_pvc.PlayerCamera.transform.position, Vector3.down, Color.magenta, 0.5f);
 
             RaycastHit rayHit;
 
-            if (Physics.Raycast(ray1, out rayHit, 8))
+            if (Physics.Raycast(ray, out rayHit, 8))
             {
                 // This runs every frame while the ray hits something, so it logs a warning each
                 // frame.

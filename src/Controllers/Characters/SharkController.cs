@@ -34,8 +34,8 @@ namespace Assets.Scripts.Controllers.Characters
             if (!_initialized)
                 return;
             // A living player in the water or under it becomes the target, refreshed every frame.
-            var underWaterMode = _player.MoveController.InWaterMode || _player.MoveController.UnderWaterMode;
-            if (underWaterMode && !_player.IsDead)
+            var playerInWater = _player.MoveController.InWaterMode || _player.MoveController.UnderWaterMode;
+            if (playerInWater && !_player.IsDead)
                 _targetPoint =  _player.CachedTransform.position;
             var dirToTarget = _targetPoint - _cachedTransform.position;
             var sqrDist = dirToTarget.sqrMagnitude;
@@ -46,7 +46,7 @@ namespace Assets.Scripts.Controllers.Characters
                 _cachedTransform.position += direction * (_swimSpeed * Time.deltaTime);
                 _cachedTransform.LookAt(_targetPoint);
             }
-            else if (!underWaterMode || _player.IsDead)
+            else if (!playerInWater || _player.IsDead)
             {
                 // Once it reaches a wander point with the player out of the water or dead, the
                 // shark picks a new random point.

@@ -155,15 +155,15 @@ namespace Assets.Scripts.Models.MapConstructions
 
         public void ChildWasDestroyed(ConstructionObject child)
         {
-            // The placer is shown again only so the slot can be reused. The dictionary still holds
-            // the destroyed child, so Place on that placer keeps being refused.
+            // The placer is shown again so the slot can be reused: the dictionary still holds the
+            // child, but once destroyed it compares equal to null, so Place accepts the placer again.
             if (_placedObjects.ContainsValue(child))
             {
-                foreach (var placer in _placedObjects)
+                foreach (var entry in _placedObjects)
                 {
-                    if (placer.Value == child)
+                    if (entry.Value == child)
                     {
-                        placer.Key.gameObject.SetActive(true);
+                        entry.Key.gameObject.SetActive(true);
                     }
                 }
             }
@@ -173,12 +173,12 @@ namespace Assets.Scripts.Models.MapConstructions
         {
             if (_customPlacedObjects.ContainsValue(child))
             {
-                foreach (var placer in _customPlacedObjects)
+                foreach (var entry in _customPlacedObjects)
                 {
-                    if (placer.Value == child)
+                    if (entry.Value == child)
                     {
-                        placer.Key.gameObject.SetActive(true);
-                        placer.Key.Collider.enabled = true;
+                        entry.Key.gameObject.SetActive(true);
+                        entry.Key.Collider.enabled = true;
                     }
                 }
             }

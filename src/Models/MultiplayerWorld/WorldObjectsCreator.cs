@@ -53,16 +53,16 @@ namespace Assets.Scripts.Models.MultiplayerWorld
         public void CreateWorldItemIncoming(JM_CreateWorldItem message)
         {
             int maxGlobalId = 0;
-            foreach (var worldItem in message.Items)
+            foreach (var itemData in message.Items)
             {
-                ItemHolder itemHolder = new ItemHolder(FactoryManager.ItemBasePool.GetItem(worldItem.ItemId),
-                    worldItem.ItemAmount, 0);
-                CreateWorldItem(itemHolder, new Vector3(worldItem.PosX, worldItem.PosY, worldItem.PosZ),
-                    new Vector3(worldItem.RotX, worldItem.RotY, worldItem.RotZ), worldItem.GlobalItemId);
+                ItemHolder itemHolder = new ItemHolder(FactoryManager.ItemBasePool.GetItem(itemData.ItemId),
+                    itemData.ItemAmount, 0);
+                CreateWorldItem(itemHolder, new Vector3(itemData.PosX, itemData.PosY, itemData.PosZ),
+                    new Vector3(itemData.RotX, itemData.RotY, itemData.RotZ), itemData.GlobalItemId);
 
-                if (worldItem.GlobalItemId > maxGlobalId)
+                if (itemData.GlobalItemId > maxGlobalId)
                 {
-                    maxGlobalId = worldItem.GlobalItemId;
+                    maxGlobalId = itemData.GlobalItemId;
                 }
 
                 ConsoleLogger.Instance.ShowLogText("CreateWorldItem");
@@ -145,30 +145,30 @@ namespace Assets.Scripts.Models.MultiplayerWorld
         public void CreateResourceSpawnersIncoming(JM_CreateResourceSpawner message)
         {
             int maxGlobalId = 0;
-            foreach (var item in message.Items)
+            foreach (var spawnerData in message.Items)
             {
-                if (!_prefabsDictionary.ContainsKey(item.PrefabName))
+                if (!_prefabsDictionary.ContainsKey(spawnerData.PrefabName))
                 {
-                    if (!GameResourcesManager.Paths.ContainsKey(item.PrefabName))
+                    if (!GameResourcesManager.Paths.ContainsKey(spawnerData.PrefabName))
                     {
                         // An unknown prefab name ends the whole message: later items are skipped
                         // and the free id counter is not updated.
                         return;
                     }
-                    _prefabsDictionary[item.PrefabName] = Resources.Load<GameObject>(GameResourcesManager.Paths[item.PrefabName]);
+                    _prefabsDictionary[spawnerData.PrefabName] = Resources.Load<GameObject>(GameResourcesManager.Paths[spawnerData.PrefabName]);
                 }
-                var newResourceSpawner = GameObject.Instantiate(_prefabsDictionary[item.PrefabName], new Vector3(item.PosX, item.PosY, item.PosZ),
-                    Quaternion.Euler(new Vector3(item.RotX, item.RotY, item.RotZ)));
+                var newResourceSpawner = GameObject.Instantiate(_prefabsDictionary[spawnerData.PrefabName], new Vector3(spawnerData.PosX, spawnerData.PosY, spawnerData.PosZ),
+                    Quaternion.Euler(new Vector3(spawnerData.RotX, spawnerData.RotY, spawnerData.RotZ)));
 
                 var resourceSpawner = newResourceSpawner.GetComponent<ResourceProducer>();
-                resourceSpawner.GlobalId = item.GlobalItemId;
+                resourceSpawner.GlobalId = spawnerData.GlobalItemId;
                 // The spawner goes into the pool before Init, so it is already findable by id
                 // while it initialises.
                 WorldObjectsPool.AddResourceSpawner(resourceSpawner, resourceSpawner.GlobalId);
                 resourceSpawner.Init(_gameManager);
-                if (item.GlobalItemId > maxGlobalId)
+                if (spawnerData.GlobalItemId > maxGlobalId)
                 {
-                    maxGlobalId = item.GlobalItemId;
+                    maxGlobalId = spawnerData.GlobalItemId;
                 }
 
                 ConsoleLogger.Instance.ShowLogText("CreateResSpawner");

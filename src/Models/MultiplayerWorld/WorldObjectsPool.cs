@@ -45,22 +45,22 @@ namespace Assets.Scripts.Models.MultiplayerWorld
             }
         }
 
-        public static void RemoveWorldItem(int item)
+        public static void RemoveWorldItem(int globalId)
         {
             if (WorldItemsPool == null)
             {
                 WorldItemsPool = new Dictionary<int, WorldItem>();
             }
-            if (WorldItemsPool.ContainsKey(item))
+            if (WorldItemsPool.ContainsKey(globalId))
             {
                 // The object is destroyed before its entry is removed. An unknown id is only
                 // logged.
-                WorldItemsPool[item].DestroyObject();
-                WorldItemsPool.Remove(item);
+                WorldItemsPool[globalId].DestroyObject();
+                WorldItemsPool.Remove(globalId);
             }
             else
             {
-                Debug.LogError("World item with ID " + item + " not found");
+                Debug.LogError("World item with ID " + globalId + " not found");
             }
         }
 
@@ -84,25 +84,25 @@ namespace Assets.Scripts.Models.MultiplayerWorld
             }
         }
 
-        public static void RemoveResourceSpawner(int item)
+        public static void RemoveResourceSpawner(int globalId)
         {
             if (ResourceSpawnersPool == null)
             {
                 ResourceSpawnersPool = new Dictionary<int, ResourceProducer>();
             }
-            if (ResourceSpawnersPool.ContainsKey(item))
+            if (ResourceSpawnersPool.ContainsKey(globalId))
             {
                 // Skips spawners that are already being destroyed, so they are not destroyed
                 // twice. The entry is removed either way.
-                if (!ResourceSpawnersPool[item].OnDestroyState)
+                if (!ResourceSpawnersPool[globalId].OnDestroyState)
                 {
-                    ResourceSpawnersPool[item].DestroyObject();
+                    ResourceSpawnersPool[globalId].DestroyObject();
                 }
-                ResourceSpawnersPool.Remove(item);
+                ResourceSpawnersPool.Remove(globalId);
             }
             else
             {
-                Debug.LogError("World item with ID " + item + " not found");
+                Debug.LogError("World item with ID " + globalId + " not found");
             }
         }
 
@@ -126,22 +126,22 @@ namespace Assets.Scripts.Models.MultiplayerWorld
             }
         }
 
-        public static void RemoveGroundPlacedItem(int item)
+        public static void RemoveGroundPlacedItem(int globalId)
         {
             if (InteractiveObjectsPool == null)
             {
                 InteractiveObjectsPool = new Dictionary<int, IBaseInteractive>();
             }
-            if (InteractiveObjectsPool.ContainsKey(item))
+            if (InteractiveObjectsPool.ContainsKey(globalId))
             {
                 // The GameObject is read before the entry is removed, then destroyed.
-                var groundPlacedItem = InteractiveObjectsPool[item].MainGameObject;
-                InteractiveObjectsPool.Remove(item);
+                var groundPlacedItem = InteractiveObjectsPool[globalId].MainGameObject;
+                InteractiveObjectsPool.Remove(globalId);
                 Object.Destroy(groundPlacedItem);
             }
             else
             {
-                Debug.LogError("Interactive item with ID " + item + " not found");
+                Debug.LogError("Interactive item with ID " + globalId + " not found");
             }
         }
 

@@ -28,7 +28,7 @@ namespace Assets.Scripts.Models.PlayerItems
 
         private BaseItemController _emptyItemController;
         private BaseItemController _hookItemController;
-        private BaseItemController _rodItemController;
+        private BaseItemController _fishingRodItemController;
         private BaseItemController _hatchetItemController;
         private BaseItemController _groundplacedItemController;
         private BaseItemController _constructionItemController;
@@ -92,8 +92,8 @@ namespace Assets.Scripts.Models.PlayerItems
             _constructionItemController = _itemControllersCarrier.AddComponent<ConstructionItemController>();
             _constructionItemController.Initialize(_gameManager, RaftBuildingHammerHands);
 
-            _rodItemController = _itemControllersCarrier.AddComponent<RaftFishingRodController>();
-            _rodItemController.Initialize(_gameManager, RaftFishingRodHands);
+            _fishingRodItemController = _itemControllersCarrier.AddComponent<RaftFishingRodController>();
+            _fishingRodItemController.Initialize(_gameManager, RaftFishingRodHands);
 
             _glassItemController = _itemControllersCarrier.AddComponent<RaftGlassItemController>();
             _glassItemController.Initialize(_gameManager, RaftGlassHands);
@@ -233,7 +233,7 @@ namespace Assets.Scripts.Models.PlayerItems
                             }
                             if (itemHandy.Names.Contains("fishing_rod"))
                             {
-                                SetCurrentItemController(_rodItemController);
+                                SetCurrentItemController(_fishingRodItemController);
                                 _currentItemController.ItemWasSelected(itemHolder);
                             }
                             if (itemHandy.Names.Contains("hatchet"))

@@ -335,9 +335,9 @@ namespace Assets.Scripts.Models.PlayerStats
                 // times 40, which is at most 50.
                 if (statWasChanged == false && Health.CurrentValue < 50 && !_character.IsDead)
                 {
-                    float upgradableHealthFactor = Strength.GetProgressToMax() * 10f + Medical.GetProgressToMax() * 40f;
+                    float healthRegenCap = Strength.GetProgressToMax() * 10f + Medical.GetProgressToMax() * 40f;
 
-                    if (Health.CurrentValue < upgradableHealthFactor)
+                    if (Health.CurrentValue < healthRegenCap)
                     {
                         Health.CurrentValue += deltaTime * (2 + 8 * Medical.GetProgressToMax());
                     }

@@ -21,8 +21,8 @@ namespace Assets.Scripts.UI.Craft
         private GameManager _gameManager;
         private PlayerViewController _player;
 
-        private const float WORKBENCH_CRAFT_TIME_MULTIPLIER = 3;
-        private const float STANDART_CRAFT_TIME_MULTIPLIER = 1f;
+        private const float WORKBENCH_CRAFT_SPEED_COEFF = 3;
+        private const float STANDARD_CRAFT_SPEED_COEFF = 1f;
 
         public void Init(GameManager gameManager)
         {
@@ -49,7 +49,7 @@ namespace Assets.Scripts.UI.Craft
             this.CurrentCraft.SetData(item.Names[0], amountItems);
 
             if (this.CurrentWorkbench != null)
-                this.CurrentCraft.SpeedCoeff = WORKBENCH_CRAFT_TIME_MULTIPLIER;
+                this.CurrentCraft.SpeedCoeff = WORKBENCH_CRAFT_SPEED_COEFF;
 
             // Ingredients are removed only after all checks pass, so a refused craft never costs
             // anything.
@@ -57,7 +57,7 @@ namespace Assets.Scripts.UI.Craft
             this.OnCraftStarted();
         }
 
-        public void ResumeOldCraft(string itemName, int amount, DateTime startTime, float speedCoeff = STANDART_CRAFT_TIME_MULTIPLIER)
+        public void ResumeOldCraft(string itemName, int amount, DateTime startTime, float speedCoeff = STANDARD_CRAFT_SPEED_COEFF)
         {
             this.CurrentCraft = new CurrentCraft();
             this.CurrentCraft.SetData(itemName, amount); 
@@ -172,7 +172,7 @@ namespace Assets.Scripts.UI.Craft
                 this._player.Interface.MainHud.EnableWorkbenchMarker(true);
                 if (CurrentCraft != null)
                 {
-                    this.CurrentCraft.SpeedCoeff = WORKBENCH_CRAFT_TIME_MULTIPLIER;
+                    this.CurrentCraft.SpeedCoeff = WORKBENCH_CRAFT_SPEED_COEFF;
                 }
             }
         }
@@ -189,7 +189,7 @@ namespace Assets.Scripts.UI.Craft
                 this._player.Interface.MainHud.EnableWorkbenchMarker(false);
                 if (CurrentCraft != null)
                 {
-                    this.CurrentCraft.SpeedCoeff = STANDART_CRAFT_TIME_MULTIPLIER;
+                    this.CurrentCraft.SpeedCoeff = STANDARD_CRAFT_SPEED_COEFF;
                 }
             }
         }

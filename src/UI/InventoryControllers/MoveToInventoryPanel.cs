@@ -18,7 +18,7 @@ namespace Assets.Scripts.UI.InventoryControllers
 		public GameObject RootObject;
 
 		private GameManager _gameManager;
-		private ItemHolder _item;
+		private ItemHolder _itemHolder;
 		private InventorySlotController _sourceSlot;
 		private InventorySlotController _destSlot;
 		private int _startImageHeight;
@@ -30,17 +30,17 @@ namespace Assets.Scripts.UI.InventoryControllers
 
 		public void Show(InventorySlotController sourceSlot, InventorySlotController destSlot)
 		{
-			_item = sourceSlot.ItemHolder;
+			_itemHolder = sourceSlot.ItemHolder;
 			_sourceSlot = sourceSlot;
 			_destSlot = destSlot;
 
-			IconSprite.spriteName = _item.Item.Icon;
+			IconSprite.spriteName = _itemHolder.Item.Icon;
 			// Height is read after the sprite change and used to keep the aspect ratio.
 			_startImageHeight = IconSprite.height;
 			GameHelper.SetSpriteSizeByHeight(IconSprite, _startImageHeight, 0);
 
-			ItemNameLabel.text = Localization.Get(_item.Item.LocalizedName);
-			ItemDescriptionLabel.text = Localization.Get(_item.Item.LocalizedDescription);
+			ItemNameLabel.text = Localization.Get(_itemHolder.Item.LocalizedName);
+			ItemDescriptionLabel.text = Localization.Get(_itemHolder.Item.LocalizedDescription);
 
 			RootObject.SetActive(true);
 		}
@@ -52,24 +52,24 @@ namespace Assets.Scripts.UI.InventoryControllers
 
 		private void Update()
 		{
-			if (_item != null)
+			if (_itemHolder != null)
 			{
 				// Example: slider 0.5 with 7 items shows "3 / 7", because the cast truncates.
-				AmountLabel.text = ((int)(ScrollBar.value * _item.Amount)).ToString() + " / " + _item.Amount;	
+				AmountLabel.text = ((int)(ScrollBar.value * _itemHolder.Amount)).ToString() + " / " + _itemHolder.Amount;	
 			}
 		}
 
 		public void OnOkClicked()
 		{
-			if (_item != null)
+			if (_itemHolder != null)
 			{
 				// Same rounding as the label, so the moved amount always matches what was shown.
-				int movedAmount = (int)(ScrollBar.value * _item.Amount);
+				int movedAmount = (int)(ScrollBar.value * _itemHolder.Amount);
 				// Zero (slider at the start) moves nothing, and the panel just closes.
 				if (movedAmount > 0)
 				{
 					// Transfer all.
-					if (movedAmount == _item.Amount)
+					if (movedAmount == _itemHolder.Amount)
 					{
 						// Second slot is not empty.
 						if (_destSlot.ItemHolder != null)
@@ -102,7 +102,7 @@ namespace Assets.Scripts.UI.InventoryControllers
 						}
 					}
 					// Transfer only portion of item (or stack of items).
-					else if (movedAmount < _item.Amount)
+					else if (movedAmount < _itemHolder.Amount)
 					{
 						// Second slot is empty - just copy all amount of data.
 						if (_destSlot.ItemHolder == null)

@@ -20,7 +20,7 @@ namespace Assets.Scripts.Controllers.Characters.Behaviours
         {
             StateParams = sharedParams;
             // Counts down the one-second steps in which worry rises.
-            _timer = 1f;
+            _worryTimer = 1f;
         }
 
         public override void Activate()
@@ -41,13 +41,13 @@ namespace Assets.Scripts.Controllers.Characters.Behaviours
                 StateParams.Player.UpdateNearAnimal(StateParams.SqrDistanceToPlayer, StateParams);
                 if (StateParams.CurrentWorry < StateParams.MaxWorry)
                 {
-                    if (_timer > 0)
+                    if (_worryTimer > 0)
                     {
-                        _timer -= Time.deltaTime;
+                        _worryTimer -= Time.deltaTime;
                     }
                     else
                     {
-                        _timer = 1f;
+                        _worryTimer = 1f;
                         StateParams.CurrentWorry += StateParams.MaxWorry / 2f;
                     }
                 }
@@ -145,7 +145,7 @@ namespace Assets.Scripts.Controllers.Characters.Behaviours
             }
         }
 
-        private float _timer;
+        private float _worryTimer;
 
         public class PredatorRunState : BaseRunState
         {

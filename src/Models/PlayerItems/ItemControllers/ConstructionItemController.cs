@@ -254,13 +254,13 @@ namespace Assets.Scripts.Models.PlayerItems.ItemControllers {
                 // A hit without a placer component is not disabled, so later iterations hit it
                 // again until the budget runs out.
                 if (Player.RaycastIgnorePlayer(ray, out hit, dist)) {
-                    ConstructionPartPlacer foundation = hit.collider.gameObject.GetComponent<ConstructionPartPlacer>();
-                    if (foundation != null) {
-                        if (foundation.ConnectableObjects.Contains(constructionType)) {
+                    ConstructionPartPlacer placer = hit.collider.gameObject.GetComponent<ConstructionPartPlacer>();
+                    if (placer != null) {
+                        if (placer.ConnectableObjects.Contains(constructionType)) {
                             foreach (var item in disabledColliders) {
                                 item.enabled = true;
                             }
-                            return foundation;
+                            return placer;
                         } else {
                             disabledColliders.Add(hit.collider);
                             hit.collider.enabled = false;

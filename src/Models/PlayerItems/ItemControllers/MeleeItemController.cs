@@ -98,8 +98,8 @@ namespace Assets.Scripts.Models.PlayerItems.ItemControllers
                                 // "40/100", in the HUD log.
                                 if (damageable != null && damageable.NeedShowDamage())
                                 {
-                                    string hp = damageable.GetHp() + "/" + damageable.GetMaxHp();
-                                    player.Interface.MainHud.ShowLogText(hp);
+                                    string hpText = damageable.GetHp() + "/" + damageable.GetMaxHp();
+                                    player.Interface.MainHud.ShowLogText(hpText);
                                 }
                             }
                         }

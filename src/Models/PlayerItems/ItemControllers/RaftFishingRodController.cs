@@ -76,13 +76,13 @@ namespace Assets.Scripts.Models.PlayerItems.ItemControllers
             fishTransf.parent = _fishingRodEnd;
             fishTransf.localEulerAngles = new Vector3(-90, 0, 0);
 
-            float timerTemp = 1f;
-            while (timerTemp > 0)
+            float holdTimeLeft = 1f;
+            while (holdTimeLeft > 0)
             {
                 // For about one second the fish follows the line end, which LateUpdate keeps
                 // moving.
                 fishTransf.position = PrevInWaterPos;
-                timerTemp -= Time.deltaTime;
+                holdTimeLeft -= Time.deltaTime;
                 yield return new WaitForEndOfFrame();
             }
 
@@ -103,8 +103,8 @@ namespace Assets.Scripts.Models.PlayerItems.ItemControllers
             ropeGameObject.AddComponent<LineRenderer>();
             _rope = ropeGameObject.GetComponent<LineRenderer>();
             _rope.material = new Material(Shader.Find("Particles/Additive"));
-            Color c1 = new Color(0.3f, 0.3f, 0.3f, 0.5f);
-            _rope.SetColors(c1, c1);
+            Color ropeColor = new Color(0.3f, 0.3f, 0.3f, 0.5f);
+            _rope.SetColors(ropeColor, ropeColor);
             _rope.SetWidth(0.025f, 0.025f);
         }
 

@@ -138,10 +138,10 @@ namespace Assets.Scripts.Models.PlayerItems.ItemControllers
 
                 _currentHookPos = _raftHands.Weapon.transform.position;
                 Vector3 weaponPlacerPos = _raftHands.WeaponPlacer.transform.position;
-                Vector3 dist = weaponPlacerPos - _currentHookPos;
+                Vector3 toPlacer = weaponPlacerPos - _currentHookPos;
                 // The reel-in is horizontal only, at 0.6 of _speed, which is 12 units/s.
-                dist.y = 0;
-                _currentHookPos += dist.normalized * _speed * 0.6f * deltaTime;
+                toPlacer.y = 0;
+                _currentHookPos += toPlacer.normalized * _speed * 0.6f * deltaTime;
                 _raftHands.Weapon.transform.position = _currentHookPos;
 
                 _rope.SetPosition( 0, _raftHands.WeaponPlacer.transform.position );
