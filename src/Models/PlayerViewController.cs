@@ -196,11 +196,11 @@ namespace Assets.Scripts.Models
         {
             PlayerEquipmentController.DisableCurrentController();
 
-            var camGo = PlayerCamera.transform;
-            var camRotStart = camGo.localRotation;
-            var tempRot = camGo.localRotation.eulerAngles;
-            tempRot.x = -90;
-            var camRotFinish = Quaternion.Euler(tempRot);
+            var camTransform = PlayerCamera.transform;
+            var camRotStart = camTransform.localRotation;
+            var finishEuler = camTransform.localRotation.eulerAngles;
+            finishEuler.x = -90;
+            var camRotFinish = Quaternion.Euler(finishEuler);
 
             float animTime = 0;
             // animTime can pass 1 on the last frame; Quaternion.Lerp clamps it, so the last step
@@ -209,7 +209,7 @@ namespace Assets.Scripts.Models
             {
                 animTime += Time.deltaTime;
                 yield return new WaitForEndOfFrame();
-                camGo.localRotation = Quaternion.Lerp(camRotStart, camRotFinish, animTime);
+                camTransform.localRotation = Quaternion.Lerp(camRotStart, camRotFinish, animTime);
             }
 
             yield return new WaitForSeconds(0.5f);
@@ -412,7 +412,7 @@ namespace Assets.Scripts.Models
             if (useObj != null)
             {
                 CurrentUsableObject = useObj;
-                var usageResult = useObj.Use(this);
+                useObj.Use(this);
                 CurrentUsableObject = null;
 
                 return true;
@@ -705,11 +705,11 @@ namespace Assets.Scripts.Models
         /// </summary>
         public bool RaycastIgnorePlayer(Ray ray, out RaycastHit hitInfo, float dist)
         {
-            var temp = MoveController.CharacterContr.enabled;
+            var wasEnabled = MoveController.CharacterContr.enabled;
             MoveController.CharacterContr.enabled = false;
 
             var res = Physics.Raycast(ray, out hitInfo, dist);
-            MoveController.CharacterContr.enabled = temp;
+            MoveController.CharacterContr.enabled = wasEnabled;
 
             return res;
         }
@@ -891,21 +891,21 @@ namespace Assets.Scripts.Models
 
             // Slot counts of 15 inventory, 5 quick and 4 equipment slots must match the saved
             // arrays; empty slots are skipped and keep what the inventory already holds.
-            for (int i = 0; i < 15; i++)
+            for (int i = 0; i < Inventory.SLOTS_AMOUNT; i++)
             {
                 var itemInSlot = saveModel.PlayerInventory.ItemsInSlots[i];
                 if (itemInSlot != null)
                     Inventory.Slots[i] = FactoryManager.ItemHolderFactory.GetItem(itemInSlot);
             }
 
-            for (int i = 0; i < 5; i++)
+            for (int i = 0; i < Inventory.QUICK_SLOTS_AMOUNT; i++)
             {
                 var itemInSlot = saveModel.PlayerInventory.ItemsInQuickSlots[i];
                 if (itemInSlot != null)
                     Inventory.QuickSlots[i] = FactoryManager.ItemHolderFactory.GetItem(itemInSlot);
             }
 
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < Inventory.EQUIPMENT_SLOTS_AMOUNT; i++)
             {
                 var itemInSlot = saveModel.PlayerInventory.ItemsInEquipSlots[i];
                 if (itemInSlot != null)

@@ -88,23 +88,21 @@ namespace Assets.Scripts.UI.InventoryControllers
 			{
 				DropPlace.Init(gameManager);
 
-				var player = gameManager.LevelManager.Player;
-
 				// Equipment slots pass -1 as slot id because they are addressed by wear point, not
 				// by grid index.
-				HatSlot.Init(gameManager, player.Inventory, -1);
+				HatSlot.Init(gameManager, _player.Inventory, -1);
 				HatSlot.WearPoint = WearPoint.Head;
 				HatSlot.UpdateView();
 
-				VestSlot.Init(gameManager, player.Inventory, -1);
+				VestSlot.Init(gameManager, _player.Inventory, -1);
 				VestSlot.WearPoint = WearPoint.Body;
 				VestSlot.UpdateView();
 
-				PantsSlot.Init(gameManager, player.Inventory, -1);
+				PantsSlot.Init(gameManager, _player.Inventory, -1);
 				PantsSlot.WearPoint = WearPoint.Legs;
 				PantsSlot.UpdateView();
 
-				BootsSlot.Init(gameManager, player.Inventory, -1);
+				BootsSlot.Init(gameManager, _player.Inventory, -1);
 				BootsSlot.WearPoint = WearPoint.Feet;
 				BootsSlot.UpdateView();
 
@@ -168,7 +166,7 @@ namespace Assets.Scripts.UI.InventoryControllers
 
 			// The box panel is shown only when the flag is true and box data is also given; if the
 			// flag is set without data the panel keeps its previous state.
-			if (ShowParams.ContainsKey("inventory_box_panel") && ((bool)ShowParams["inventory_box_panel"]) == true)
+			if (ShowParams.ContainsKey("inventory_box_panel") && (bool)ShowParams["inventory_box_panel"])
 			{
 				if (ShowParams.ContainsKey("inventory_box_data"))
 				{

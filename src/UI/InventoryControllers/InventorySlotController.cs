@@ -132,7 +132,7 @@ namespace Assets.Scripts.UI.InventoryControllers
 					{
 						ConditionObject.SetActive(true);
 						// Example: condition 30 with 120 max points gives a fill of 0.25.
-						ConditionSprite.fillAmount = (float)ItemHolder.Condition / ItemHolder.Item.MaxConditionPoints;
+						ConditionSprite.fillAmount = ItemHolder.Condition / ItemHolder.Item.MaxConditionPoints;
 					}
 					else if (ItemHolder.Item is ItemFluidCan)
 					{
@@ -161,8 +161,8 @@ namespace Assets.Scripts.UI.InventoryControllers
 			DragObject.transform.localPosition = Vector3.zero;
 			DragObject.transform.localScale = Vector3.one;
 
-			var item = DragObject.GetComponent<InventoryDraggableItem>();
-			item.Init(ItemHolder);
+			var draggableItem = DragObject.GetComponent<InventoryDraggableItem>();
+			draggableItem.Init(ItemHolder);
 		}
 
 		private void ClearView()

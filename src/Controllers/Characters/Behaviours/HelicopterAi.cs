@@ -17,7 +17,7 @@ namespace Assets.Scripts.Controllers.Characters.Behaviours
     [RequireComponent(typeof(FieldOfView))]
     public class HelicopterAi : MonoBehaviour
     {
-        // this is a basic AI for flying the aeroplane along a pre-defined route (waypoints).
+        // this is a basic AI for flying the helicopter along a pre-defined route (waypoints).
 
         [SerializeField] private float m_RollSensitivity = .2f; // How sensitively the AI uses rolling to bank into turns
         [SerializeField] private float m_PitchSensitivity = .5f; // How sensitively the AI uses pitching to gain/lose altitude
@@ -32,7 +32,7 @@ namespace Assets.Scripts.Controllers.Characters.Behaviours
         
         public List<WaypointCircuit> PathsCircuits;
 
-        private HelicopterController m_AeroplaneController; // The aeroplane controller that is used to actually fly the plane
+        private HelicopterController m_HelicopterController; // The helicopter controller that is used to actually fly the helicopter
         private FieldOfView m_FieldOfView;
 
         private float m_RandomPerlin; // Used for generating random point
@@ -67,14 +67,14 @@ namespace Assets.Scripts.Controllers.Characters.Behaviours
         [SerializeField] public PlayerViewController Player;
         private Coroutine _attackCoroutine;
         private float attackTimer;
-        private float curTimer;
+        private float sightTimer;
         private const float EXPLOSION_MAX_DAMAGE = 3f;
         private const float EXPLOSION_SPHERE_RAD = 10f;
         private const float MAX_EXPLOSION_SQR_DISTANCE = 400f;
 
         private void Awake()
         {
-            m_AeroplaneController = GetComponent<HelicopterController>();
+            m_HelicopterController = GetComponent<HelicopterController>();
             m_FieldOfView = GetComponent<FieldOfView>();
             _progressTracker = GetComponent<WaypointProgressTracker>();
             // Per-instance offset on the second Perlin axis, so several helicopters wander along
@@ -128,13 +128,13 @@ namespace Assets.Scripts.Controllers.Characters.Behaviours
                 desiredPitchAngle = Mathf.Clamp(desiredPitchAngle, -m_MaxClimbAngle*Mathf.Deg2Rad,
                     m_MaxClimbAngle*Mathf.Deg2Rad);
                 //needed pitch offset
-                var pitchOffset = desiredPitchAngle - m_AeroplaneController.PitchAngle;
+                var pitchOffset = desiredPitchAngle - m_HelicopterController.PitchAngle;
 
                 //pitch force
                 float pitchForce = pitchOffset * m_PitchSensitivity;
                 
                 //clamp max roll angle
-                var maxRollAngle = Mathf.Clamp(desiredYawAngle, -m_MaxRollAngle*Mathf.Deg2Rad,
+                var desiredRollAngle = Mathf.Clamp(desiredYawAngle, -m_MaxRollAngle*Mathf.Deg2Rad,
                     m_MaxRollAngle*Mathf.Deg2Rad);
                 
                 //5. Plane control forces stay at zero until takeoff
@@ -147,7 +147,7 @@ namespace Assets.Scripts.Controllers.Characters.Behaviours
                 if (m_TakenOff == false)
                 {
                     //if we exceed min takeoff height, takeoff
-                    if (m_AeroplaneController.Altitude > m_TakeoffHeight)
+                    if (m_HelicopterController.Altitude > m_TakeoffHeight)
                     {
                         // This latches. Reset is the only shown way back to false.
                         m_TakenOff = true;
@@ -158,11 +158,11 @@ namespace Assets.Scripts.Controllers.Characters.Behaviours
                     //in this mode we just turn roll to the side we need
                     desiredYaw = desiredYawAngle;
                     //and then calculate force with old roll angle
-                    rollForce = -(m_AeroplaneController.RollAngle - maxRollAngle) * m_RollSensitivity;
+                    rollForce = -(m_HelicopterController.RollAngle - desiredRollAngle) * m_RollSensitivity;
                 }
 
                 // the amounts applied to the pitch, yaw, and roll depend partially on the speed of the aeroplane too
-                var planeForceEffect = 1f + m_AeroplaneController.ForwardSpeed*m_SpeedEffect;
+                var planeForceEffect = 1f + m_HelicopterController.ForwardSpeed*m_SpeedEffect;
                 // At ForwardSpeed 50 and m_SpeedEffect 0.01 the factor is 1.5, so all three
                 // commands grow by half.
                 rollForce *= planeForceEffect;
@@ -171,13 +171,13 @@ namespace Assets.Scripts.Controllers.Characters.Behaviours
 
                 //6. Now the calculated values are sent to the controller that is needed to move the helicopter
 
-                m_AeroplaneController.Move(rollForce, pitchForce, desiredYaw, 0.5f,
+                m_HelicopterController.Move(rollForce, pitchForce, desiredYaw, 0.5f,
                     TargetDetected);
             }
             else
             {
                 // Without a target every input is zero and the detected flag passed on is false.
-                m_AeroplaneController.Move(0, 0, 0, 0f, false);
+                m_HelicopterController.Move(0, 0, 0, 0f, false);
             }
         }
 
@@ -248,7 +248,7 @@ namespace Assets.Scripts.Controllers.Characters.Behaviours
             // PathsCircuits[0] is the fallback. A path wins through its single nearest waypoint,
             // and only waypoints closer than 100000 units can replace the fallback.
             var result = PathsCircuits[0];
-            var length = 100000f;
+            var nearestDistance = 100000f;
             
             for (int i = 0; i < PathsCircuits.Count; i++)
             {
@@ -257,12 +257,12 @@ namespace Assets.Scripts.Controllers.Characters.Behaviours
                 for (int j = 0; j < path.Waypoints.Length; j++)
                 {
                     Transform point = path.Waypoints[j];
-                    var distanceToZone = Vector3.Distance(Player.CachedTransform.position, point.transform.position);
+                    var distanceToWaypoint = Vector3.Distance(Player.CachedTransform.position, point.position);
                     
-                    if (distanceToZone < length)
+                    if (distanceToWaypoint < nearestDistance)
                     {
                         result = path;
-                        length = distanceToZone;
+                        nearestDistance = distanceToWaypoint;
                     }
                 }
             }
@@ -287,8 +287,8 @@ namespace Assets.Scripts.Controllers.Characters.Behaviours
                 
                 for (int i = 0; i < m_FieldOfView.DetectedTargetsList.Count; i++)
                 {
-                    Transform obj = m_FieldOfView.DetectedTargetsList[i];
-                    _dirToTarget = (obj.position - transform.position).normalized;
+                    Transform target = m_FieldOfView.DetectedTargetsList[i];
+                    _dirToTarget = (target.position - transform.position).normalized;
                 
                     RaycastHit hitInfo;
                     if (Physics.Raycast(new Ray(transform.position, _dirToTarget), out hitInfo) && hitInfo.transform.gameObject.name == "Player")
@@ -296,13 +296,13 @@ namespace Assets.Scripts.Controllers.Characters.Behaviours
                         // Unobstructed view time accumulates up to agrTime. With the default of 3,
                         // attacks unlock after about 3 s of sight, and stay unlocked until the
                         // view list empties.
-                        if (curTimer < agrTime)
+                        if (sightTimer < agrTime)
                         {
-                            curTimer += Time.deltaTime;
+                            sightTimer += Time.deltaTime;
                         }
                         else
                         {
-                            curTimer = agrTime;
+                            sightTimer = agrTime;
                             ReadyToAttack = true;
                         }
                     }
@@ -315,13 +315,13 @@ namespace Assets.Scripts.Controllers.Characters.Behaviours
                 
                 // The timer decays at the same rate it grew, so a brief loss of view only partly
                 // undoes the progress.
-                if (curTimer > 0)
+                if (sightTimer > 0)
                 {
-                    curTimer -= Time.deltaTime;
+                    sightTimer -= Time.deltaTime;
                 }
                 else
                 {
-                    curTimer = 0;
+                    sightTimer = 0;
                 }
             }
         }
